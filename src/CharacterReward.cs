@@ -1,0 +1,73 @@
+using UnityEngine;
+
+public class CharacterReward : MonoBehaviour {
+
+    public string characterKey;
+
+    private bool _isUnlocked = false;
+
+    void Awake() {
+        tag = "Character";
+    }
+
+    void GenRender() {
+        GameObject exit = CharacterShop.Instance.GetCharacterWithKey(characterKey);
+        
+        var member = Instantiate(exit, Vector3.zero, exit.transform.rotation) as GameObject;
+        member.transform.SetParent(transform);
+        member.transform.localPosition = Vector3.zero;
+        member.transform.localScale = new Vector3(1,1,1);
+        
+    }
+
+	// Use this for initialization
+	void Start () {
+        // The handler is subscribed even when the character is already unlocked, and it is removed
+        // in OnDestroy.
+        GameManager.Instance.VictoryEvent += _HandleVictoryEvent;
+        
+        // An already-unlocked character is hidden, but its model is still generated.
+        if (DataManager.instance.CheckUnlockCharacter(characterKey)) {
+            gameObject.SetActive(false);
+        }
+
+        GenRender();
+		
+	}
+
+    /// <summary>
+    /// The unlock is saved and the character selected only on victory, so touching it in a lost run
+    /// stores nothing.
+    /// </summary>
+    void _HandleVictoryEvent() {
+        if (_isUnlocked) {
+            NewCharacter.Instance.ActiveNewCharacterNotice();
+            DataManager.instance.UnlockCharacter(characterKey);
+            DataManager.instance.SetStringData("CharacterSelected", characterKey);
+        }
+    }
+
+    void OnTriggerEnter(Collider other) {
+        if (!_isUnlocked) {
+            // Only objects tagged Player count. The unlock waits until PlayerControl ends the
+            // turn.
+            if(other.tag == "Player") {
+                
+                PlayerControl.Instance.ExecuteWhenEndTurn(delegate {
+                    Unlock();
+                });
+            }
+        }
+    }
+
+    void Unlock() {
+        UIManager.instance.UnlockCharacter(characterKey);
+        _isUnlocked = true;
+        gameObject.SetActive(false);
+    }
+
+    void OnDestroy() {
+        GameManager.Instance.VictoryEvent -= _HandleVictoryEvent;
+    }
+
+}

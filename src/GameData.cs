@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using System.Collections.Generic;
+using System;
+
+[Serializable]
+public class GameData
+{
+    public Dictionary<string, object> data;
+}

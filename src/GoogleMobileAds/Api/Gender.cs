@@ -1,0 +1,26 @@
+using GoogleMobileAds.Common;
+using System.Runtime.CompilerServices;
+
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// Ad targeting gender.
+    /// </summary>
+    public enum Gender
+    {
+        /// <summary>
+        /// Unknown gender.
+        /// </summary>
+        Unknown = 0,
+
+        /// <summary>
+        /// Male gender.
+        /// </summary>
+        Male = 1,
+
+        /// <summary>
+        /// Female gender.
+        /// </summary>
+        Female = 2
+    }
+}

@@ -1,0 +1,71 @@
+using UnityEngine;
+
+public class Weather : MonoBehaviour
+{
+    private bool active;
+    void Start() {
+		ActiveWeather();
+		RegisterEvent();
+	}
+
+	private void RegisterEvent()
+	{
+		GameManager.startGameDelegate += (a) =>
+		{
+			Init();
+		};
+		GameManager.clearGameDelegate += (a) =>
+		{
+			DeactiveWeather();
+		};
+	}
+
+	public void Init()
+    {
+        if (active)
+        {
+            // The int Range excludes its upper bound, so the extra value childCount means no
+            // weather. With 3 children, each outcome has a 1 in 4 chance.
+            var value = Random.Range(0, transform.childCount + 1);
+            if (value < transform.childCount)
+            {
+                for (int i = 0; i < transform.childCount; i++)
+                {
+                    if (i == value)
+                    {
+                        transform.GetChild(i).gameObject.SetActive(true);
+                    }
+                    else
+                    {
+                        transform.GetChild(i).gameObject.SetActive(false);
+                    }
+                }
+            }
+            else
+            {
+                DeactiveWeather();
+            }
+        }
+    }
+
+    public void DeactiveWeather()
+    {
+        for (int i = 0; i < transform.childCount; i++)
+        {
+			transform.GetChild(i).gameObject.SetActive(false);
+		}
+    }
+
+    public void ActiveWeather()
+    {
+        // A missing key reads as 0, so weather stays off. Init uses only this cached flag.
+        if (PlayerPrefs.GetInt(OptionUI.KEY_WEATHER) == 1)
+        {
+            active = true;
+        }
+        else
+        {
+            active = false;
+        }
+    }
+}
