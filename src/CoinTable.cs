@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Purchasing;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
 
@@ -60,8 +59,8 @@ public class CoinTable : MonoBehaviour
                 return false;
             StartCoroutine(AnimationScript.Shake(
                             mainCoin.transform,
-                        amplitude: 12,
-                            time: 0.3f,
+                        offset: 12,
+                            duration: 0.3f,
                         start: delegate (){
                             SoundManager.instance.NotEnoughCoin();
                             // isShake is set when the shake starts and cleared when it ends, so

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-using Velnoro;
 
 [RequireComponent(typeof(TurnTrigger))]
 public class Mover : MonoBehaviour

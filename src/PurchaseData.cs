@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
-using UnityEngine.Purchasing;
 using System;
 
 [Serializable]

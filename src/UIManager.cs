@@ -71,7 +71,7 @@ public class UIManager : MonoBehaviour
 		{
 			GameObject.Find ("DebugButton").GetComponent<Button>().onClick.AddListener (delegate
 			{
-				Velnoro.Swarm.Instance.EnableDebugMode();
+				Swarm.Instance.EnableDebugMode();
 			});
 		}
 		catch { }
