@@ -168,6 +168,7 @@ public class AdMob : MonoBehaviour {
             request = new AdRequest.Builder().Build();
         }
 
+        RewardBasedVideoAd.Instance.OnAdRewarded += _AdmobRewarded;
         LoadAd();
     }
 

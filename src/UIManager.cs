@@ -133,6 +133,7 @@ public class UIManager : MonoBehaviour
 
 	public void SetCompassRaycast(bool active)
 	{
+		_rotationCameraCompass.raycastTarget = active;
 	}
 
 	public void Lose ()
