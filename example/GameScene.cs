@@ -18,6 +18,7 @@ public static class GameScene
         var go = new GameObject(name);
         if (parent != null) go.transform.SetParent(parent.transform);
         go.transform.localPosition = position;
+        go.transform.localScale = Vector3.one;
         go.SetActive(active);
         return go;
     }
@@ -250,8 +251,9 @@ public static class GameScene
         snap.nameCharacter = Label("CharacterName", ui.shop);
         snap.panel = Add<RectTransform>(Make("ShopPanel", ui.shop));
         snap.center = Add<RectTransform>(Make("ShopCenter", ui.shop));
-        snap.itemDistance = 3;
-        snap.speed = 1;
+        snap.itemDistance = 300;
+        snap.speed = 50;
+        managers.GetComponent<CharacterShop>().scrollUI = snap;
 
         ui.optionTable = Panel("Option", canvas);
         var options = Add<OptionUI>(ui.optionTable);

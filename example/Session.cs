@@ -42,6 +42,8 @@ public class Session
     {
         var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
         string what = words.Length > 1 ? words[1] : "", argument = words.Length > 2 ? words[2] : null;
+        // The screen's fade covers the buttons: a finger waits until it is gone.
+        for (int i = 0; i < 90 && words[0] != "wait" && UIManager.instance.fade.gameObject.activeSelf; i++) Host.Frame(FrameTime);
         switch (words[0])
         {
             case "tap": Tap(what, argument); break;
