@@ -74,22 +74,13 @@ namespace GoogleMobileAds.Api
             if (!_loaded)
                 return;
             _loaded = false;
-            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
         }
     }
 
-    public class Reward : EventArgs
-    {
-        public string Type { get; set; }
-        public double Amount { get; set; }
-    }
+    public class Reward : EventArgs { }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message { get; set; }
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
-    public class CustomNativeEventArgs : EventArgs
-    {
-    }
+    public class CustomNativeEventArgs : EventArgs { }
 }

@@ -32,9 +32,8 @@ namespace UnityEngine
 
         public bool activeSelf { get { return activeSelfValue; } }
 
-        public bool activeInHierarchy { get { return Scene.IsActive(this); } }
-
-        public bool active { get { return activeInHierarchy; } }
+        /// <summary>The old name of activeInHierarchy.</summary>
+        public bool active { get { return Scene.IsActive(this); } }
 
         public void SetActive(bool value) { Scene.SetActive(this, value); }
 

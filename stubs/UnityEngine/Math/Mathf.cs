@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
+        const float PI = (float)Math.PI;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 57.29578f;
         public static readonly float Epsilon = float.Epsilon;
@@ -15,8 +15,6 @@ namespace UnityEngine
         public static float Atan(float f) => (float)Math.Atan(f);
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
         public static float Ceil(float f) => (float)Math.Ceiling(f);
-
-        public static float Min(float a, float b) => a < b ? a : b;
 
         /// <summary>The smallest value; 0 when there are none.</summary>
         public static float Min(params float[] values)
@@ -43,7 +41,7 @@ namespace UnityEngine
         }
 
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-        public static float Clamp01(float value) => Clamp(value, 0f, 1f);
+        internal static float Clamp01(float value) => Clamp(value, 0f, 1f);
 
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 
@@ -61,7 +59,7 @@ namespace UnityEngine
             return to * t + from * (1f - t);
         }
 
-        public static float Repeat(float t, float length) =>
+        static float Repeat(float t, float length) =>
             Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
 
         /// <summary>Shortest difference between two angles in degrees, in -180..180.</summary>
@@ -75,7 +73,7 @@ namespace UnityEngine
             SmoothDamp(current, target, ref currentVelocity, smoothTime, float.PositiveInfinity, Time.deltaTime);
 
         /// <summary>Critically damped spring towards target, as Unity's.</summary>
-        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime,
+        static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime,
             float maxSpeed, float deltaTime)
         {
             smoothTime = Math.Max(0.0001f, smoothTime);
