@@ -108,6 +108,9 @@ public class RuleTests
         game.Execute("swipe up");
         Assert.Equal(GameState.Lose, GameManager.gameState);
         Assert.Contains("DieEffect(Clone)", Object.FindObjectsOfType<Transform>().Select(t => t.name));
+        foreach (var command in new[] { "tap GameManager.RePlay", "swipe right", "swipe down" }) game.Execute(command);
+        Assert.Equal(GameState.Lose, GameManager.gameState);
+        Assert.Contains("DieByWater(Clone)", Object.FindObjectsOfType<Transform>().Select(t => t.name));
     }
 
     public static void CharacterKeysIgnoreCase()

@@ -292,7 +292,7 @@ namespace UnityEngine
             Time.time += deltaTime;
             Input.BeginFrame();
             Host.RunPosted();
-            var starting = behaviours.Where(b => !b.started).ToList();
+            var starting = new HashSet<MonoBehaviour>(behaviours.Where(b => !b.started));
             Behave("Start", b => starting.Contains(b) && !b.started, b => b.started = true);
             Behave("Update", b => b.started);
             foreach (var c in coroutines.ToList())
