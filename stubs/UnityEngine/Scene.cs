@@ -230,7 +230,6 @@ namespace UnityEngine
                 c.destroyed = true;
             }
             else obj.destroyed = true;
-            if (obj is MonoBehaviour mb) behaviours.Remove(mb);
             behaviours.RemoveAll(b => b.destroyed);
         }
 
