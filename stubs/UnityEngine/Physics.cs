@@ -54,7 +54,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public Transform transform { get { return collider == null ? null : collider.transform; } }
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -89,7 +88,7 @@ namespace UnityEngine
                 var b = c.bounds;
                 if (Inside(b, origin) || !b.IntersectRay(ray, out float d) || d > maxDistance || d >= nearest) continue;
                 nearest = d;
-                hitInfo = new RaycastHit { collider = c, point = ray.origin + ray.direction * d, distance = d };
+                hitInfo = new RaycastHit { collider = c, point = ray.origin + ray.direction * d };
             }
             return hitInfo.collider != null;
         }
