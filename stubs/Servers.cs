@@ -9,8 +9,20 @@ using System.Threading.Tasks;
 
 namespace Servers
 {
+    /// <summary>Answers the requests it serves and hands the others on to its inner handler.</summary>
+    public abstract class Server : DelegatingHandler
+    {
+        protected abstract HttpResponseMessage Answer(HttpRequestMessage request);
+
+        protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+        {
+            HttpResponseMessage response = Answer(request);
+            return response != null ? Task.FromResult(response) : base.SendAsync(request, cancellationToken);
+        }
+    }
+
     /// <summary>A GET under address answers the file of that name in folder, or 404.</summary>
-    public class LevelServer : DelegatingHandler
+    public class LevelServer : Server
     {
         private readonly string _address;
         private readonly string _folder;
@@ -21,7 +33,7 @@ namespace Servers
             _folder = folder;
         }
 
-        private HttpResponseMessage Answer(HttpRequestMessage request)
+        protected override HttpResponseMessage Answer(HttpRequestMessage request)
         {
             string url = request.RequestUri.AbsoluteUri;
             if (request.Method != HttpMethod.Get || !url.StartsWith(_address, StringComparison.Ordinal))
@@ -35,21 +47,10 @@ namespace Servers
                 Content = new ByteArrayContent(File.ReadAllBytes(path))
             };
         }
-
-        protected override HttpResponseMessage Send(HttpRequestMessage request, CancellationToken cancellationToken)
-        {
-            return Answer(request) ?? base.Send(request, cancellationToken);
-        }
-
-        protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
-        {
-            HttpResponseMessage response = Answer(request);
-            return response != null ? Task.FromResult(response) : base.SendAsync(request, cancellationToken);
-        }
     }
 
     /// <summary>A request to address logs the fields of its url-encoded form and answers 200.</summary>
-    public class FeedbackForm : DelegatingHandler
+    public class FeedbackForm : Server
     {
         private readonly string _address;
 
@@ -58,7 +59,7 @@ namespace Servers
             _address = address;
         }
 
-        private HttpResponseMessage Answer(HttpRequestMessage request)
+        protected override HttpResponseMessage Answer(HttpRequestMessage request)
         {
             if (!request.RequestUri.AbsoluteUri.StartsWith(_address, StringComparison.Ordinal))
                 return null;
@@ -73,17 +74,6 @@ namespace Servers
                     + (field.Length > 1 ? WebUtility.UrlDecode(field[1]) : ""));
             }
             return new HttpResponseMessage(HttpStatusCode.OK) { RequestMessage = request };
-        }
-
-        protected override HttpResponseMessage Send(HttpRequestMessage request, CancellationToken cancellationToken)
-        {
-            return Answer(request) ?? base.Send(request, cancellationToken);
-        }
-
-        protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
-        {
-            HttpResponseMessage response = Answer(request);
-            return response != null ? Task.FromResult(response) : base.SendAsync(request, cancellationToken);
         }
     }
 }
