@@ -269,14 +269,18 @@ public class JobTests
 
     public static void RewardedVideo()
     {
-        var game = Isolated.Play("swipe down", "tap AdMob.SaveMe");
+        var game = Isolated.Play("tap AdMob.BuyCoin");
+        Assert.Equal(CoinTable.coinFree, DataManager.instance.GetCoin());
+        Assert.Contains("WATCHADAdmob", Log);
+        game.Execute("tap AdMob.BuyCoin");
+        Assert.Equal(2 * CoinTable.coinFree, DataManager.instance.GetCoin());
+        Assert.Contains("WATCHADUnityAds", Log);
+        game.Execute("swipe down");
+        game.Execute("tap AdMob.SaveMe");
         Assert.Equal(GameState.Playing, GameManager.gameState);
         Assert.Equal(3, DataManager.instance.GetSaveMe());
         Near(new Vector3(0, 0.5f, 0), Player);
-        game.Execute("tap AdMob.BuyCoin");
-        Assert.Equal(CoinTable.coinFree, DataManager.instance.GetCoin());
-        Assert.Contains("WATCHADAdmob", Log);
-        Assert.Contains("WATCHADUnityAds", Log);
+        Assert.Equal(2, Log.Split("WATCHADAdmob").Length - 1);
     }
 
     public static void Screenshot()

@@ -164,6 +164,17 @@ public class RuleTests
         Assert.Equal(new[] { 11, 4, 4 }, new[] { DataManager.instance.GetHintPoint(), DataManager.instance.GetSaveMe(), DataManager.instance.GetCoin() });
     }
 
+    public static void CompassIgnoresTheDrag()
+    {
+        var game = Isolated.Play();
+        var compass = GameObject.Find("Compass").GetComponent<Image>();
+        bool duringDrag = true;
+        PlayerControl.turnEnd += hit => duringDrag = compass.raycastTarget;
+        game.Execute("swipe up");
+        Assert.False(duringDrag);
+        Assert.True(compass.raycastTarget);
+    }
+
     public static void CoinsBeforeTheSavePointStayTaken()
     {
         Isolated.Play("swipe up", "swipe right", "swipe up", "tap GameManager.SaveMeOfCoin");
