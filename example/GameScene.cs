@@ -199,7 +199,7 @@ public static class GameScene
         var coins = Label("CoinText", ui.coinText, "0");
 
         ui.inGame = Panel("InGame", canvas);
-        Ui<Button>("ButtonShowHint", ui.inGame);
+        Ui<Button>("ButtonShowHint", ui.inGame).onClick.AddListener(managers.GetComponent<GameManager>().UseHint);
         Label("TextRemainingHint", ui.inGame);
         var inGameCoins = Label("InGameCoinText", ui.inGame, "0");
         var step = Label("StepText", ui.inGame, "0");
@@ -221,6 +221,7 @@ public static class GameScene
         Add<SaveMe>(revives.gameObject).saveMe = revives;
         var admob = Add<AdMob>(managers);
         admob.buttonVideo = Ui<Button>("ButtonVideo", ui.gameOverTable);
+        admob.buttonVideo.onClick.AddListener(admob.SaveMe);
         admob.buttonBuyCoin = Ui<Button>("ButtonBuyCoin", ui.main);
         admob.bonus = Ui<Image>("Bonus", ui.main).gameObject;
 
@@ -240,6 +241,7 @@ public static class GameScene
         var mail = Add<MailFeedback>(ui.aboutTable);
         mail.bonus = Ui<Image>("MailBonus", ui.aboutTable).gameObject;
         mail.sendButton = Ui<Button>("ButtonSend", ui.aboutTable);
+        mail.sendButton.onClick.AddListener(mail.Send);
         mail.coinFree = Ui<Button>("ButtonCoinFree", ui.aboutTable);
         mail.message = Ui<InputField>("Message", ui.aboutTable);
 
@@ -262,6 +264,11 @@ public static class GameScene
         options.toggleWeather = Ui<Toggle>("ToggleWeather", ui.optionTable);
         options.toggleShadow = Ui<Toggle>("ToggleShadow", ui.optionTable);
         options.swipe = Ui<Slider>("SwipeSlider", ui.optionTable);
+        options.toggleSound.onValueChanged.AddListener(on => options.SetMusicVolume());
+        options.toggleAudio.onValueChanged.AddListener(on => options.SetEffectVolume());
+        options.toggleWeather.onValueChanged.AddListener(on => options.SetWeather());
+        options.toggleShadow.onValueChanged.AddListener(on => options.SetShadow());
+        options.swipe.onValueChanged.AddListener(value => options.SetSwipe());
 
         ui.purchaseTable = Panel("Purchase", canvas);
         Ui<Button>("ButtonBuySaveMe", ui.purchaseTable);
