@@ -44,20 +44,28 @@ public class Session
         string what = words.Length > 1 ? words[1] : "", argument = words.Length > 2 ? words[2] : null;
         // The screen's fade covers the buttons: a finger waits until it is gone.
         for (int i = 0; i < 90 && words[0] != "wait" && UIManager.instance.fade.gameObject.activeSelf; i++) Host.Frame(FrameTime);
-        switch (words[0])
+        try
         {
-            case "tap": Tap(what, argument); break;
-            case "swipe": Swipe(Directions[what]); break;
-            case "pinch": Pinch(what == "out"); break;
-            case "set": Set(what, argument); break;
-            case "wait": Frames(float.Parse(what, CultureInfo.InvariantCulture)); return;
-            default: throw new ArgumentException("unknown command: " + line);
+            switch (words[0])
+            {
+                case "tap": Tap(what, argument); break;
+                case "swipe": Swipe(Directions[what]); break;
+                case "pinch": Pinch(what == "out"); break;
+                case "set": Set(what, argument); break;
+                case "wait": Frames(float.Parse(what, CultureInfo.InvariantCulture)); return;
+                default: throw new ArgumentException("unknown command: " + line);
+            }
+        }
+        catch (Exception e) when (e is KeyNotFoundException || e is FormatException)
+        {
+            throw new ArgumentException("unknown command: " + line);
         }
         Frames(1);
     }
 
     /// <summary>"Component.Method [argument]" taps a button wired to that method of the scene's component;
-    /// a bare name taps the object of that name: its Button, or else the object itself on the screen.</summary>
+    /// a bare name taps the object of that name: its Button, or else the object itself on the screen.
+    /// As in Unity, a tap on a button that is not interactable does nothing.</summary>
     void Tap(string what, string argument)
     {
         int dot = what.IndexOf('.');
@@ -65,13 +73,15 @@ public class Session
         {
             var target = GameObject.Find(what) ?? throw new ArgumentException("nothing active named " + what);
             var button = target.GetComponent<Button>();
-            if (button != null) Press(button.onClick.Invoke);
+            if (button != null) { if (button.interactable) Press(button.onClick.Invoke); }
             else Touch(ScreenPoint(target.transform.position));
             return;
         }
         var type = typeof(GameManager).Assembly.GetType(what.Substring(0, dot)) ?? throw new ArgumentException("no script " + what);
         var component = UnityEngine.Object.FindObjectOfType(type) ?? throw new ArgumentException("no active " + type.Name);
         var method = type.GetMethod(what.Substring(dot + 1), BindingFlags.Public | BindingFlags.Instance) ?? throw new ArgumentException("no method " + what);
+        if (UnityEngine.Object.FindObjectsOfType<Button>().Any(b => !b.interactable && Enumerable.Range(0, b.onClick.GetPersistentEventCount())
+            .Any(i => b.onClick.GetPersistentTarget(i) == component && b.onClick.GetPersistentMethodName(i) == method.Name))) return;
         var arguments = method.GetParameters().Select((p, i) => i == 0 && argument != null
             ? Convert.ChangeType(argument, p.ParameterType, CultureInfo.InvariantCulture) : p.DefaultValue).ToArray();
         Press(() => method.Invoke(component, arguments));
@@ -170,7 +180,8 @@ public class Session
 
     public void Quit() { Host.Quit(); }
 
-    /// <summary>The screen as text: the game state, the active panels, the visible texts, the player, and the save.</summary>
+    /// <summary>The screen as text: the game state, the active panels, the visible texts and input fields, the camera,
+    /// the player, and the save.</summary>
     public string Display()
     {
         var screen = new StringBuilder();
@@ -180,8 +191,12 @@ public class Session
             LevelManager.Instance.LoadingLevel, position.x, position.y, position.z, player.transform.GetChild(1).name);
         var canvas = GameObject.Find("Canvas").transform;
         screen.AppendLine("panels: " + string.Join(", ", canvas.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name)));
-        var texts = UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && t.text != "");
+        var texts = UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled).Select(t => (t.name, t.text))
+            .Concat(UnityEngine.Object.FindObjectsOfType<InputField>().Where(f => f.enabled).Select(f => (f.name, f.text))).Where(t => t.text != "");
         screen.AppendLine("texts: " + string.Join(" | ", texts.Select(t => t.name + " \"" + t.text.Trim().Replace("\n", " / ").Replace("\r", "") + "\"")));
+        var camera = GameObject.FindGameObjectWithTag("MainCamera");
+        screen.AppendFormat(CultureInfo.InvariantCulture, "camera: yaw {0:0}, field of view {1:0.0}, {2}\n", camera.transform.eulerAngles.y,
+            camera.GetComponent<Camera>().fieldOfView, PlayerPrefs.GetInt("CameraIsLocked") == 1 ? "locked" : "unlocked");
         if (Host.guiLabels.Count > 0) screen.AppendLine("labels: " + string.Join(" | ", Host.guiLabels));
         var data = DataManager.instance;
         screen.AppendFormat("saved: coins {0}, hints {1}, revives {2} | levels {3} | characters {4}\n", data.GetCoin(), data.GetHintPoint(), data.GetSaveMe(),
