@@ -192,6 +192,7 @@ public class JobTests
         float yaw = CameraRotation.Instance.transform.eulerAngles.y;
         game.Execute("tap CameraRotation.ButtonClick 1");
         Assert.NotEqual(yaw, CameraRotation.Instance.transform.eulerAngles.y, 0);
+        Assert.Contains("camera: yaw 165,", game.Display());
         Assert.False(CameraRotation.isRotation);
         float fitted = CameraFollow.Instance.fieldOfView;
         game.Execute("pinch out");
@@ -241,9 +242,8 @@ public class JobTests
 
     public static void Options()
     {
-        var game = Isolated.Play("tap UIManager.OptionButton", "set ToggleMusic false", "tap OptionUI.SetMusicVolume",
-            "set ToggleEffect false", "tap OptionUI.SetEffectVolume", "set ToggleWeather false", "tap OptionUI.SetWeather",
-            "set ToggleShadow false", "tap OptionUI.SetShadow", "set SwipeSlider 150", "tap OptionUI.SetSwipe");
+        var game = Isolated.Play("tap UIManager.OptionButton", "set ToggleMusic false", "set ToggleEffect false",
+            "set ToggleWeather false", "set ToggleShadow false", "set SwipeSlider 150");
         Assert.Equal(new[] { 0, 0, 0, 0 }, new[] { OptionUI.KEY_MUSIC, OptionUI.KEY_EFFECT, OptionUI.KEY_WEATHER, OptionUI.KEY_SHADOW }.Select(PlayerPrefs.GetInt));
         Assert.Equal(0, SoundManager.instance.backGroundSound.volume);
         Assert.Equal(0, SoundManager.instance.volSFX);
@@ -257,14 +257,17 @@ public class JobTests
     public static void Feedback()
     {
         var game = Isolated.Play("tap UIManager.Exit", "tap UIManager.About", "set Message too short", "tap MailFeedback.Send");
-        Assert.Equal("Please enter more than 20 characters!", GameObject.Find("Message").GetComponent<InputField>().text);
+        Assert.Contains("Message \"Please enter more than 20 characters!\"", game.Display());
         Assert.Equal(0, DataManager.instance.GetCoin());
         game.Execute("set Message the cube rolls well on my phone");
         game.Execute("tap MailFeedback.Send");
         Assert.Equal(CoinTable.SendMailCoin, DataManager.instance.GetCoin());
         Assert.Equal("Thank you very much! ^^", GameObject.Find("Message").GetComponent<InputField>().text);
         Assert.Contains("entry.798276066 = the cube rolls well on my phone", Log);
-        Assert.False(GameObject.Find("ButtonSend").GetComponent<Button>().interactable);
+        game.Execute("tap MailFeedback.Send");
+        game.Execute("tap ButtonSend");
+        Assert.Equal(CoinTable.SendMailCoin, DataManager.instance.GetCoin());
+        Assert.Single(Log.Split("entry.798276066").Skip(1));
     }
 
     public static void RewardedVideo()
