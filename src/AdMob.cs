@@ -91,7 +91,7 @@ public class AdMob : MonoBehaviour {
         webRequest.Method = "HEAD";
 
         try {
-            webRequest.GetResponse();
+            webRequest.GetResponse().Close();
         } catch {
             result = false;
         }

@@ -101,6 +101,7 @@ public class Analytic : MonoBehaviour
         // The counter restarts at zero, so consecutive captures report separate time spans rather
         // than overlapping ones.
         _duration = _countTime;
+        _totalDuration += _duration;
         _countTime=0;
 
         // With no replays and no elapsed time there is nothing to report, so no event is sent.

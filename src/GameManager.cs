@@ -191,7 +191,7 @@ public class GameManager : MonoBehaviour
 			if(Analytic.instance.Replays > 1)
 			{
                 int calculateReward = (int) (Analytic.instance.Replays / 2f);
-                reward = calculateReward > _NextWorldInt ? _NextLevelInt : calculateReward;
+                reward = calculateReward > _NextWorldInt ? _NextWorldInt : calculateReward;
             }
         }
         _saveMeReward = reward;
@@ -206,7 +206,7 @@ public class GameManager : MonoBehaviour
         if(Analytic.instance.Replays > 1)
         {
             int calculateReward = (int) (Analytic.instance.Replays / 2f);
-            reward = calculateReward > _NextWorldInt ? _NextLevelInt : calculateReward;
+            reward = calculateReward > _NextWorldInt ? _NextWorldInt : calculateReward;
         }
 	    return reward;
 	  }

@@ -15,9 +15,8 @@ public class Inventory : MonoBehaviour
     public void Init()
     {
         item = DataManager.instance.GetInventory();
-        // Here _itemPast refers to the same list as item. SaveItem later replaces it with a
-        // separate copy.
-        _itemPast = item;
+        // _itemPast is a separate copy, so a SaveMe before any SaveItem reverts later pickups.
+        _itemPast = new List<string>(item);
         UIManager.instance.ShowInventory(item);
     }
 

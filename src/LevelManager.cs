@@ -62,7 +62,6 @@ public class LevelManager : MonoBehaviour
   {
     if (index >= levels.Count) {
       index = 0;
-      return;
     }
 
     if (BeforeGeneratingLevel != null) {
@@ -211,7 +210,7 @@ public class LevelManager : MonoBehaviour
 
     try
     {
-      webRequest.GetResponse();
+      webRequest.GetResponse().Close();
     }
     catch
     {
@@ -251,7 +250,8 @@ public class LevelManager : MonoBehaviour
 
 	public void DeleteData()
 	{
-		File.Delete (pathLOCAL);
+		foreach (string name in _GetNamesFileData())
+			File.Delete (Path.Combine (pathLOCAL, name));
 	}
 
   public void InitData()
@@ -270,7 +270,7 @@ public class LevelManager : MonoBehaviour
           {
             AssetBundle _package = AssetBundle.LoadFromFile(Path.Combine(pathLOCAL, namesData[d]));
             if(_package == null)
-            break;
+            continue;
 
             UnityEngine.Object[] _listData = _package.LoadAllAssets();
 

@@ -19,6 +19,7 @@ public class MailFeedback : MonoBehaviour {
     private string osVersion;
     private string gameVersion;
     string BASE_URL = "https://docs.google.com/forms/d/e/YOUR_FORM_ID/formResponse";
+    string PROMPT = "Please enter more than 20 characters!";
 	void OnEnable(){
         // Once feedback has been sent, the button state is left as ReLoad set it.
         if (PlayerPrefs.GetInt(SEND_MAIL_KEY) == 0)
@@ -53,11 +54,13 @@ public class MailFeedback : MonoBehaviour {
 
 	public void Send(){
         string txt = message.text;
-        // Feedback shorter than 20 characters is replaced with a prompt and not sent.
-        if(txt.Length < 20)
+        // Feedback shorter than 20 characters, or the prompt itself, is replaced with the prompt
+        // and not sent. The button stays off while a post is pending.
+        if(txt.Length < 20 || txt == PROMPT)
         {
-            message.text = "Please enter more than 20 characters!";
+            message.text = PROMPT;
         } else { 
+        sendButton.interactable = false;
         messageText = message.text;
         deviceName = SystemInfo.deviceModel;
         osVersion = SystemInfo.operatingSystem;
@@ -92,6 +95,7 @@ public class MailFeedback : MonoBehaviour {
         else
         {
             this.message.text = www.error;
+            sendButton.interactable = true;
         }
         
     }

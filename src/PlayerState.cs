@@ -205,8 +205,8 @@ public class PlayerState : MonoBehaviour
         _playerControl.Reset();
         isLockController = false;
         SetActive(true);
-        UIManager.instance.UpdateCoin(coin + DataManager.instance.GetCoin());
         coin = _revertCoin;
+        UIManager.instance.UpdateCoin(coin + DataManager.instance.GetCoin());
     }
 
     public void StartGame()

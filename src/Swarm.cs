@@ -22,8 +22,8 @@ public class Swarm : MonoBehaviour
     {
         get
         {
-            // Set by OnDestroy of any Swarm. After that, Instance returns null for the rest of the
-            // session.
+            // Set when the application quits. After that, Instance returns null, so no new Swarm is
+            // made while the scene is torn down.
             if (applicationIsQuitting)
             {
                 Debug.LogWarning("[Singleton] Instance '" + typeof(Swarm) + "' already destroyed on application quit. Won't create again - returning null.");
@@ -59,7 +59,7 @@ public class Swarm : MonoBehaviour
         }
     }
 
-    public void OnDestroy()
+    public void OnApplicationQuit()
     {
         applicationIsQuitting = true;
     }
