@@ -29,6 +29,8 @@ public class CameraController : MonoBehaviour
     private readonly float _COLORDRIFT_MIN = 0.25f;
     private readonly float _COLORDRIFT_MAX = 0.5f;
     private float cv;
+    private GameManager.EventDelegate _onStartGame, _onRePlayGame, _onSaveMeGame;
+    private PlayerControl.TurnPlayer _onTurnBegin, _onTurnEnd;
 
     #region Unity functions
     void Awake()
@@ -40,6 +42,16 @@ public class CameraController : MonoBehaviour
     {
         _RegisterEvent();
         _LoadToggleSetting();
+    }
+
+    // The static events outlive this object, so its handlers leave them with it.
+    void OnDestroy()
+    {
+        GameManager.startGameDelegate -= _onStartGame;
+        GameManager.rePlayGameDelegate -= _onRePlayGame;
+        GameManager.saveMeGameDelegate -= _onSaveMeGame;
+        PlayerControl.turnBegin -= _onTurnBegin;
+        PlayerControl.turnEnd -= _onTurnEnd;
     }
     #endregion
 
@@ -112,18 +124,18 @@ public class CameraController : MonoBehaviour
     #region Register event
     private void _RegisterEvent()
     {
-        GameManager.startGameDelegate += delegate
+        GameManager.startGameDelegate += _onStartGame = delegate
         {
             _Reset();
         };
 
-        GameManager.rePlayGameDelegate += delegate
+        GameManager.rePlayGameDelegate += _onRePlayGame = delegate
         {
             _Reset();
             StartCoroutine(_ReplayEffect(1f,1f));
         };
 
-        GameManager.saveMeGameDelegate += delegate
+        GameManager.saveMeGameDelegate += _onSaveMeGame = delegate
         {
             StartCoroutine(_ReplayEffect(0.25f, 1f));
         };
@@ -146,12 +158,12 @@ public class CameraController : MonoBehaviour
                 FollowTarget(CameraFollow.Instance.targetView.position, 10f);
         };
 
-        PlayerControl.turnBegin += delegate
+        PlayerControl.turnBegin += _onTurnBegin = delegate
         {
             canFollow = false;
             _isFocusOnLevel = false;
         };
-        PlayerControl.turnEnd += delegate
+        PlayerControl.turnEnd += _onTurnEnd = delegate
         {
             canFollow = true;
             _isFocusOnLevel = false;

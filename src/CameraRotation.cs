@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class CameraRotation : MonoBehaviour
 {
-    public float limitDrag = Screen.width;
+    public float limitDrag;
     private bool _isButton;
     private float _offset;
     private int _direction;
@@ -18,6 +18,7 @@ public class CameraRotation : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        limitDrag = Screen.width;
     }
     public void StartRotation(GameObject pointer)
     {
@@ -45,6 +46,7 @@ public class CameraRotation : MonoBehaviour
     public void ButtonClick(int direction)
     {
         _direction = direction;
+        _rotationY = transform.eulerAngles.y;
         _isButton = true;
         isRotation = true;
     }

@@ -68,15 +68,15 @@ public class CameraUI : MonoBehaviour
         {
             // Only the first finger drives the pan. Other fingers are ignored.
             if (Input.GetTouch(0).fingerId != 0) return;
-            if (Input.GetTouch(0).phase == TouchPhase.Began && !EventSystem.current.IsPointerOverGameObject())
+            if (Input.GetTouch(0).phase == TouchPhase.Began && !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
             {
                 current_position = objectMove.position;
                 _firstTouch = Input.GetTouch(0).position;
                 notClick = false;
             }
-            // && binds tighter than ||, so the UI-pointer check applies only to Moved, not to
-            // Stationary.
-            if (Input.GetTouch(0).phase == TouchPhase.Stationary || Input.GetTouch(0).phase == TouchPhase.Moved && !EventSystem.current.IsPointerOverGameObject())
+            // The UI-pointer check applies to both Stationary and Moved, so a touch that began over
+            // UI never pans from the previous gesture's start.
+            if ((Input.GetTouch(0).phase == TouchPhase.Stationary || Input.GetTouch(0).phase == TouchPhase.Moved) && !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
             {
                 Vector2 offset = Input.GetTouch(0).position - (Vector2)_firstTouch;
                 Vector3 t = current_position - transform.parent.forward * offset.y * Time.fixedDeltaTime * 3F

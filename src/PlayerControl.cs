@@ -55,9 +55,10 @@ public class PlayerControl : MonoBehaviour
     }
     /// <summary>
     /// This scales the drag thresholds by 3 / screen diagonal in inches. On a 6 inch diagonal,
-    /// limitDrag 80 becomes 40. Each call scales again, and a dpi of 0 divides by zero.
+    /// limitDrag 80 becomes 40. Each call scales again. A dpi of 0 (unknown) leaves them as they are.
     /// </summary>
     public void SettingSwipeOnDevice(){
+        if (Screen.dpi <= 0) return;
         float width = Screen.width / Screen.dpi;
         float height = Screen.height / Screen.dpi;
         float resx = Mathf.Sqrt(height * height + width * width);
