@@ -235,7 +235,6 @@ public static class GameScene
         win.heartIcon = Ui<Image>("HeartIcon", ui.winTable);
         var quotes = Add<Quotes>(win.quote.gameObject);
         quotes.quote = win.quote;
-        quotes.quotes = new[] { "Thank you, for playing this puzzle." };
 
         ui.aboutTable = Panel("About", canvas);
         var mail = Add<MailFeedback>(ui.aboutTable);

@@ -6,7 +6,7 @@ public class BackgroundMesh : MonoBehaviour {
 	public Material material;
 	public float duration = 2;
     
-    private Vector2[] UV_MaterialDisplay = new Vector2[]{new Vector2(0,0), new Vector2(1,0), new Vector2(0,1),new Vector2(1,1)};
+    private Vector2[] UV_MaterialDisplay = new Vector2[]{new Vector2(1,1), new Vector2(0,1), new Vector2(1,0),new Vector2(0,0)};
 	 
 	private static Vector3[] _frustumPoints = new Vector3[4];
 	private Vector3[] Vertex;

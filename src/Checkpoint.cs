@@ -99,7 +99,7 @@ public class Checkpoint : MonoBehaviour
         // SmoothStep returns 0 and the loop ends.
         while (_guidePointer.material.color.a > 0)
         {
-            _guidePointer.material.color = new Color(255f, 255f, 255f,
+            _guidePointer.material.color = new Color(1f, 1f, 1f,
                                                     Mathf.SmoothStep(_guidePointer.material.color.a, 0f, (Time.time - startTime) / FadeDuration)
                                                     );
 
@@ -111,10 +111,10 @@ public class Checkpoint : MonoBehaviour
     private IEnumerator _FadeIn()
     {
         float startTime = Time.time;
-        while (_guidePointer.material.color.a < 255)
+        while (_guidePointer.material.color.a < 1)
         {
-            _guidePointer.material.color = new Color(255f, 255f, 255f,
-                    Mathf.SmoothStep(_guidePointer.material.color.a, 255f, (Time.time - startTime) / FadeDuration));
+            _guidePointer.material.color = new Color(1f, 1f, 1f,
+                    Mathf.SmoothStep(_guidePointer.material.color.a, 1f, (Time.time - startTime) / FadeDuration));
 
             _guidePointerGround.color = _guidePointer.material.color;
 

@@ -18,7 +18,8 @@ public class Debugger : MonoBehaviour
 
     void _ApplyVisible()
     {
-        _debugLog.enabled = EnableUI;
+        if (_debugLog != null)
+            _debugLog.enabled = EnableUI;
     }
     string _VisibleLog
     {
@@ -113,10 +114,9 @@ public class Debugger : MonoBehaviour
     }
 
     /// <summary>
-    /// Destroying any Debugger, even on a scene change, blocks Instance from then on and it returns
-    /// null. Callers like ShowLog users must expect that.
+    /// Once the application quits, Instance returns null. Callers like ShowLog users must expect that.
     /// </summary>
-    public void OnDestroy()
+    public void OnApplicationQuit()
     {
         applicationIsQuitting = true;
     }

@@ -44,8 +44,9 @@ public class Guideline : MonoBehaviour
         {
             Debug.Log("[Guideline] specifically work with animated guides");
             Mode = OffWhen.None;
-            TurnWeatherOff(false);
         }
+        if (Mode == OffWhen.None)
+            TurnWeatherOff(false);
 
         _Register(new Notifier(AccomplishedTask));
     }
@@ -124,6 +125,6 @@ public class Guideline : MonoBehaviour
         // Goes from 0 to 1 over fadeDuration. SmoothStep then takes alpha from 1 down to 0, and it
         // stays 0 after that.
         _deltaTime = (Time.time - startTime) / fadeDuration;
-        _sprite.color = new Color(255, 255, 255, Mathf.SmoothStep(_maximum, _minimum, _deltaTime));
+        _sprite.color = new Color(1, 1, 1, Mathf.SmoothStep(_maximum, _minimum, _deltaTime));
     }
 }

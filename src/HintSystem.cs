@@ -26,7 +26,7 @@ public class HintSystem : MonoBehaviour
     private Dictionary<FixedColor, Color> _colorTable;
 
     public Color ColorGreen = Color.green;
-    public Color ColorYellow = Color.gray;
+    public Color ColorYellow = Color.yellow;
     public Color ColorRed = Color.red;
 
     private FixedColor _currentColor = FixedColor.None;

@@ -25,6 +25,7 @@ public class NoticeHint : MonoBehaviour {
 	/// odds, since Random.Range(0,2) returns 0 or 1.
 	/// </summary>
 	private List<int> replayTimeToNotice = new List<int> {2,3,4,5,6,8,9,10 };
+	GameManager.EventDelegate _onGameEvent;
 
 	void Awake () {
 		_hint = GetComponent<Image> ();
@@ -33,13 +34,12 @@ public class NoticeHint : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		if (showMode == ShowMode.ShowByReplay) {
-			// Subscribed with an anonymous delegate, so it can never be removed and stays attached
-			// for the life of the event.
-			GameManager.rePlayGameDelegate += delegate(string[] obj) {
+			// The handler is kept so that OnDestroy can take it off the static event.
+			GameManager.rePlayGameDelegate += _onGameEvent = delegate(string[] obj) {
 				if(replayTimeToNotice.Contains(Analytic.instance.Replays)){ _showNow = (Random.Range(0,2) == 1)?true:false; }
 			};
 		} else if (showMode == ShowMode.ShowOnce) {
-			GameManager.startGameDelegate += delegate(string[] obj) {
+			GameManager.startGameDelegate += _onGameEvent = delegate(string[] obj) {
 				if(Analytic.instance.Level == showOnceAtLevel) {
 					if(isWaitForCameraControl){
 						// Lets a camera toggle close the hint early; the handler is removed again
@@ -50,6 +50,11 @@ public class NoticeHint : MonoBehaviour {
 				}
 			};
 		}
+	}
+
+	void OnDestroy () {
+		GameManager.rePlayGameDelegate -= _onGameEvent;
+		GameManager.startGameDelegate -= _onGameEvent;
 	}
 
 	/// <summary>
@@ -106,8 +111,8 @@ public class NoticeHint : MonoBehaviour {
 
 		_hint.enabled = false;
 		_showNow = false;
-		// Stops every iTween on every object in the scene, not just this hint's bob motion.
-		iTween.Stop ();
+		// Stops this hint's bob motion only.
+		iTween.Stop (gameObject);
 		CameraController.Instance.ColorDrift (true); 	// Reset camera effect
 		if (isWaitForCameraControl) {
 			CameraController.Instance.ToggleCameraNotifier -= Hide;

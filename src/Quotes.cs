@@ -80,16 +80,15 @@ public class Quotes : MonoBehaviour {
 
     /// <summary>
     /// Replaces whatever was set in the Inspector with _data, so editing quotes in the scene has no
-    /// effect after startup.
+    /// effect. Awake runs before the first OnEnable.
     /// </summary>
-    void Start()
+    void Awake()
 	{
 		quotes = null;
 		quotes = _data;
     }
     /// <summary>
-    /// Unity calls OnEnable before Start on the first activation. That first pick comes from the
-    /// Inspector array, and an empty array makes quotes[0] throw. Later activations use _data.
+    /// Each activation picks one of _data.
     /// </summary>
     void OnEnable()
 	{

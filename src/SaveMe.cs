@@ -7,6 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class SaveMe : MonoBehaviour {
 	public Text saveMe;
+	DataManager.DataDelegate _onUpdateReferences;
 
 	void Awake () {
 		_RegisterEvent ();
@@ -17,10 +18,14 @@ public class SaveMe : MonoBehaviour {
 	}
 
 	void _RegisterEvent () {
-		// Anonymous delegate that is never removed; it keeps writing to this Text even while the
-		// object is disabled.
-		DataManager.updateReferences += delegate {
+		// Kept so that OnDestroy can remove it; it keeps writing to this Text even while the object
+		// is disabled.
+		DataManager.updateReferences += _onUpdateReferences = delegate {
 			saveMe.text = DataManager.instance.GetSaveMe ().ToString ();
 		};
+	}
+
+	void OnDestroy () {
+		DataManager.updateReferences -= _onUpdateReferences;
 	}
 }

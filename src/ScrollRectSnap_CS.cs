@@ -36,7 +36,9 @@ public class ScrollRectSnap_CS : MonoBehaviour
 	CharacterShop _characterShop;
 	PurchaseData purchaseData;
 	float _timeFixPos = 0;
+	CharacterShop.EventShop _onUnlockComplete;
 	void OnEnable () {
+		DataManager.updateReferences += LoadUI;
 		// On the first enable Start has not run yet, so the shop is still null and the list is
 		// built in Start instead.
 		if (characters != null && _characterShop != null) {
@@ -59,7 +61,7 @@ public class ScrollRectSnap_CS : MonoBehaviour
 	void RegisterEvent () {
 		// Plays a shake on the selected model; isUnlocking blocks drag-driven LoadUI until the
 		// shake finishes and the effect and sound have played.
-		CharacterShop.unlockComplete += () => {
+		CharacterShop.unlockComplete += _onUnlockComplete = () => {
 			StartCoroutine (AnimationScript.Shake (characters [selectedCharacterID].transform, 10, 1, () => {
 				isUnlocking = true;
 			}, () => {
@@ -69,7 +71,6 @@ public class ScrollRectSnap_CS : MonoBehaviour
 				LoadUI ();
 			}));
 		};
-		DataManager.updateReferences += LoadUI;
 	}
 	void _Logic (int i,List<Character> _characters) {
 		// Each shop entry is cloned under the panel with a RectTransform and a CharacterUI holding
@@ -308,6 +309,10 @@ public class ScrollRectSnap_CS : MonoBehaviour
 		DataManager.instance.SetStringData ("CharacterSelected", id);
 	}
 
+	void OnDestroy () {
+		CharacterShop.unlockComplete -= _onUnlockComplete;
+	}
+
 	public int GetIndexWithID (string id) {
 		for (int i = 0; i < characters.Count; i++) {
 			if (characters [i].GetComponent<CharacterUI> ().info.keyStore.ToLower () == id.ToLower ()) {
@@ -322,8 +327,7 @@ public class ScrollRectSnap_CS : MonoBehaviour
 	}
 
 	void OnDisable () {
-		// Only this handler is removed; the unlockComplete lambda and the handler added in Start
-		// stay attached, so every Start adds another.
+		// LoadUI follows the data while the picker is enabled; OnEnable adds it again.
 		DataManager.updateReferences -= LoadUI;
 		foreach (Transform child in panel) {
 			Destroy (child.gameObject);

@@ -20,6 +20,7 @@ public class SnapshotShare : MonoBehaviour
     /// </summary>
     int width = Screen.width, height = Screen.height;
     Thread _background;
+    GameManager.EventDelegate _onLoseGame, _onWinGame;
     void Start()
     {
         mainCamera = Camera.main.GetComponent<Camera>();
@@ -29,10 +30,14 @@ public class SnapshotShare : MonoBehaviour
     }
     void RegisterEvent()
     {
-        // Anonymous delegates cannot be removed later, so these handlers stay subscribed for the
-        // lifetime of the static events.
-        GameManager.loseGameDelegate += delegate { Snapshot(); };
-        GameManager.winGameDelegate += delegate { Snapshot(); };
+        // The handlers are kept so that OnDestroy can take them off the static events.
+        GameManager.loseGameDelegate += _onLoseGame = delegate { Snapshot(); };
+        GameManager.winGameDelegate += _onWinGame = delegate { Snapshot(); };
+    }
+    void OnDestroy()
+    {
+        GameManager.loseGameDelegate -= _onLoseGame;
+        GameManager.winGameDelegate -= _onWinGame;
     }
     public void CaptureInGame()
     {
@@ -86,7 +91,7 @@ public class SnapshotShare : MonoBehaviour
         yield return new WaitForEndOfFrame();
         // The y origin height - width takes the top width x width square of the screen. For
         // example, 1080x1920 reads y 840..1920.
-        screenshot.ReadPixels(new Rect(0, height - width, width, height), 0, 0);
+        screenshot.ReadPixels(new Rect(0, height - width, width, width), 0, 0);
         StopCoroutine(CaptureScreen());
     }
     public Sprite LoadSprite(float PixelsPerUnit, Texture2D texture2d)

@@ -35,6 +35,8 @@ public class SocialPopupUI : MonoBehaviour
     private Button _no;
 
     public int PopupRate = 10;
+    private GameManager.EventDelegate _onWinGame;
+    private CharacterShop.EventShop _onUnlockByFacebook, _onUnlockByTwitter;
 
 
     private readonly List<string> _levels = new List<string>()
@@ -70,23 +72,30 @@ public class SocialPopupUI : MonoBehaviour
             OpenLink();
         });
 
-        // These handlers are added on every Start and never removed.
-        GameManager.winGameDelegate += (a) =>
+        // These handlers are kept so that OnDestroy can take them off the static events.
+        GameManager.winGameDelegate += _onWinGame = (a) =>
 	    {
             Invoke("ScriptedPopup", 2f);
 	    };
 
-        CharacterShop.unlockByFacebook += () =>
+        CharacterShop.unlockByFacebook += _onUnlockByFacebook = () =>
         {
             ShowPopupFor(SocialPopupType.LikeUs);
         };
-        CharacterShop.unlockByTwitter += () =>
+        CharacterShop.unlockByTwitter += _onUnlockByTwitter = () =>
         {
             ShowPopupFor(SocialPopupType.FollowUs);
         };
 		
 		gameObject.SetActive(false);
 	}
+
+    void OnDestroy()
+    {
+        GameManager.winGameDelegate -= _onWinGame;
+        CharacterShop.unlockByFacebook -= _onUnlockByFacebook;
+        CharacterShop.unlockByTwitter -= _onUnlockByTwitter;
+    }
 
     private void ScriptedPopup()
     {

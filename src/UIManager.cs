@@ -347,7 +347,10 @@ public class UIManager : MonoBehaviour
 				yield return null;
 			}
 
-			// The screens are swapped here, at full black, so the change is never seen.
+			// The screens are swapped here, at full black, so the change is never seen. The queue is
+			// read now, so a callback added during the fade-in runs too.
+			action = _showUI;
+			_showUI = null;
 			action();
 			while(_timeOut > 0f)
 			{
@@ -360,12 +363,13 @@ public class UIManager : MonoBehaviour
 				image.color = new Color32 (0, 0, 0, value);
 				yield return null;
 			}
-			// The queue is cleared only after the fade-out. Anything added during the fade-out is
-			// dropped, and _DoFade ignores new calls until fading goes false.
-			_showUI = null;
+			// _DoFade ignores new calls until fading goes false, so anything added during the
+			// fade-out gets a fade of its own.
 			image.gameObject.SetActive(false);
 			image.raycastTarget = false;
 			fading = false;
+			if (_showUI != null)
+				Fade();
 		}
 	}
 

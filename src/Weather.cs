@@ -3,6 +3,7 @@ using UnityEngine;
 public class Weather : MonoBehaviour
 {
     private bool active;
+    private GameManager.EventDelegate _onStartGame, _onClearGame;
     void Start() {
 		ActiveWeather();
 		RegisterEvent();
@@ -10,14 +11,20 @@ public class Weather : MonoBehaviour
 
 	private void RegisterEvent()
 	{
-		GameManager.startGameDelegate += (a) =>
+		GameManager.startGameDelegate += _onStartGame = (a) =>
 		{
 			Init();
 		};
-		GameManager.clearGameDelegate += (a) =>
+		GameManager.clearGameDelegate += _onClearGame = (a) =>
 		{
 			DeactiveWeather();
 		};
+	}
+
+	void OnDestroy()
+	{
+		GameManager.startGameDelegate -= _onStartGame;
+		GameManager.clearGameDelegate -= _onClearGame;
 	}
 
 	public void Init()

@@ -28,10 +28,10 @@ public class iTween : MonoBehaviour
         return table;
     }
 
-    /// <summary>Stops every tween in the scene.</summary>
-    public static void Stop()
+    /// <summary>Stops the tweens of target.</summary>
+    public static void Stop(GameObject target)
     {
-        foreach (iTween tween in FindObjectsOfType<iTween>())
+        foreach (iTween tween in target.GetComponents<iTween>())
             Destroy(tween);
     }
 

@@ -142,9 +142,13 @@ namespace UnityEngine
         public int width { get; }
         public int height { get; }
 
-        /// <summary>The screen is blank: the pixels read are black.</summary>
+        /// <summary>The screen is blank: the pixels read are black. As in Unity, a rectangle past the
+        /// screen or the texture is an error, and only the part inside is read.</summary>
         public void ReadPixels(Rect source, int destX, int destY)
         {
+            if (source.x < 0 || source.y < 0 || source.x + source.width > Screen.width || source.y + source.height > Screen.height
+                || destX + source.width > width || destY + source.height > height)
+                Debug.LogError("Trying to read pixel out of bounds");
             for (int y = destY; y < Math.Min(height, destY + (int)source.height); y++)
                 Array.Clear(_pixels, (y * width + destX) * 3, Math.Max(0, Math.Min(width - destX, (int)source.width)) * 3);
         }
