@@ -125,6 +125,7 @@ public class JobTests
         Assert.Equal(GameState.Playing, GameManager.gameState);
         Near(new Vector3(0, 0.5f, -1), Player);
         Assert.Equal(2, DataManager.instance.GetSaveMe());
+        Assert.Equal("1", Text("InGameCoinText"));
         Assert.Equal(-1, Piece("Platform").position.x, 1);
 
         DataManager.instance.SetSaveMe(0);
@@ -150,9 +151,14 @@ public class JobTests
         Assert.Equal(new[] { 2, 11, 4 }, new[] { DataManager.instance.GetCoin(), DataManager.instance.GetHintPoint(), DataManager.instance.GetSaveMe() });
         game.Execute("wait 3");
         Assert.NotEmpty(Text("Quote"));
+        game.Execute("tap UIManager.StartGame");
+        for (int replay = 0; replay < 4; replay++) { game.Execute("swipe down"); game.Execute("tap GameManager.RePlay"); }
+        game.Execute("swipe up");
+        game.Execute("swipe up");
+        Assert.Equal(12, DataManager.instance.GetHintPoint());
         game.Quit();
         var save = FileData.LoadFile<GameData>(DataManager.DATA_GAME_FILE).data;
-        Assert.Equal(2, save["Coin"]);
+        Assert.Equal(3, save["Coin"]);
         Assert.Contains("w1.1", (List<string>)save["levelunlock"]);
     }
 
@@ -192,7 +198,7 @@ public class JobTests
         float yaw = CameraRotation.Instance.transform.eulerAngles.y;
         game.Execute("tap CameraRotation.ButtonClick 1");
         Assert.NotEqual(yaw, CameraRotation.Instance.transform.eulerAngles.y, 0);
-        Assert.Contains("camera: yaw 165,", game.Display());
+        Assert.Contains("camera: yaw 187,", game.Display());
         Assert.False(CameraRotation.isRotation);
         float fitted = CameraFollow.Instance.fieldOfView;
         game.Execute("pinch out");
@@ -292,6 +298,7 @@ public class JobTests
         var png = File.ReadAllBytes(SnapshotShare.FilePath);
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
         Assert.True(Shown("CaptureInGame"));
+        Assert.DoesNotContain("out of bounds", Log);
         game.Execute("tap SnapshotShare.Share");
         Assert.False(Shown("CaptureInGame"));
         Assert.Contains("[NativeShare] " + SnapshotShare.FilePath, Log);
@@ -319,6 +326,8 @@ public class JobTests
         Isolated.Play("tap UIManager.Exit", "tap ItemWorldDownLoad.OnClick");
         Assert.Equal("placeholder world bundle\n", File.ReadAllText(Path.Combine(Application.persistentDataPath, "world2.cr")));
         Assert.False(Shown("WorldItem"));
+        LevelManager.Instance.DeleteData();
+        Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "world2.cr")));
     }
 
     public static void Tutorials()
@@ -368,6 +377,8 @@ public class JobTests
         Assert.Contains(Host.guiLabels, l => l.EndsWith("fps)"));
         Assert.Contains("Debugger ready.", Text("Debugger"));
         Assert.Equal(Object.FindObjectOfType<ColorBackground>().material.color, Object.FindObjectOfType<BackgroundMesh>().GetComponent<MeshRenderer>().material.color);
+        var corners = new[] { new Vector2(1, 1), new Vector2(0, 1), new Vector2(1, 0), new Vector2(0, 0) };
+        Assert.Equal(corners, Object.FindObjectOfType<BackgroundMesh>().GetComponent<MeshFilter>().mesh.uv);
         Assert.True(GameObject.Find("Weather").transform.Cast<Transform>().Count(t => t.gameObject.activeSelf) <= 1);
         game.Execute("swipe up");
         Assert.Equal("3", Text("ReviveCount"));

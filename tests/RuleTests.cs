@@ -52,7 +52,7 @@ public class RuleTests
             HintSystem.Instance.RefreshHintRemaining();
             colours[points] = GameObject.Find("TextRemainingHint").GetComponent<Text>().color;
         }
-        Assert.Equal(new[] { Color.green, Color.gray, Color.gray, Color.red }, colours.Values);
+        Assert.Equal(new[] { Color.green, Color.yellow, Color.yellow, Color.red }, colours.Values);
         game.Execute("tap GameManager.UseHint");
         game.Execute("tap GameManager.UseHint");
         game.Execute("tap GameManager.UseHint");
@@ -62,10 +62,14 @@ public class RuleTests
 
     public static void WinRankText()
     {
-        Isolated.Play("swipe up", "swipe up", "swipe up", "wait 3");
+        var game = Isolated.Play("swipe up", "swipe up", "swipe up", "wait 3");
         var win = Object.FindObjectOfType<WinUI>();
         var ranks = new[] { 0, 1, 2 }.Select(coins => { win.Review(coins, 2); return win.reviewText.text; });
         Assert.Equal(new[] { "You Made it !", "Well Played !", "Perfect !" }, ranks);
+        win.Review(0, 0);
+        game.Execute("wait 5");
+        Assert.Equal("Perfect !", win.reviewText.text);
+        Assert.True(Shown("ButtonNextLevel"));
     }
 
     public static void MoverGoesOutAndBack()
