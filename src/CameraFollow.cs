@@ -130,12 +130,12 @@ public class CameraFollow : MonoBehaviour
                 Touch touch = Input.GetTouch(0);
                 if(touch.fingerId != 0)
                     return; 
-                if (touch.phase == TouchPhase.Began && !EventSystem.current.IsPointerOverGameObject())
+                if (touch.phase == TouchPhase.Began && !EventSystem.current.IsPointerOverGameObject(touch.fingerId))
                 {
                     _firstPos = cameraRotation.transform.position;
                     _firstTouch = touch.position;
                 }
-                if (Input.touchCount == 2 && touch.phase == TouchPhase.Moved && !EventSystem.current.IsPointerOverGameObject())
+                if (Input.touchCount == 2 && touch.phase == TouchPhase.Moved && !EventSystem.current.IsPointerOverGameObject(touch.fingerId))
                 {
                     Vector2 _currentFingerPos = touch.position - _firstTouch;
                     Vector3 _target = _firstPos - _camera.transform.up * _currentFingerPos.y * Time.fixedDeltaTime * 3 - _camera.transform.right * _currentFingerPos.x * Time.fixedDeltaTime * 3;

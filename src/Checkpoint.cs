@@ -50,7 +50,7 @@ public class Checkpoint : MonoBehaviour
         Material mat = _guidePointer.material;
         // The pointer starts fully transparent and disabled, and stays that way until Show is
         // called.
-        Color c = new Color(255, 255, 255, 0);
+        Color c = new Color(1, 1, 1, 0);
         _guidePointerGround.color = c;
         mat.color = c;
         _rotator.enabled = _guidePointerGround.enabled = _guidePointer.enabled = false;
