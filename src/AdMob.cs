@@ -113,31 +113,31 @@ public class AdMob : MonoBehaviour {
     private void RegisterEvent() {
         // Each start builds a fresh hidden banner. Random.Range(0, 10) returns 0 to 9, so the
         // interstitial is attempted on about 1 start in 10, and only if one is already loaded.
-        GameManager.startGameDelegate += new GameManager.EventDelegate((args) => {
+        GameManager.startGameDelegate += (args) => {
 
             _LoadBanner();
             if (UnityEngine.Random.Range(0, 10) == 1) {
                 ShowInterstitialAd();
             }
-        });
+        };
 
-        GameManager.rePlayGameDelegate += new GameManager.EventDelegate((args) => {
+        GameManager.rePlayGameDelegate += (args) => {
             _LoadBanner();
-        });
+        };
 
         // On a loss a rewarded video is requested, and the revive button is set from whichever
         // network currently has a video ready.
-        GameManager.loseGameDelegate += new GameManager.EventDelegate((args) => {
+        GameManager.loseGameDelegate += (args) => {
                 LoadAd();
             ShowBanner();
 
             RefreshFreeSaveMeButton(false, false);
-        });
+        };
 
-        GameManager.winGameDelegate += new GameManager.EventDelegate((args) => {
+        GameManager.winGameDelegate += (args) => {
             ShowBanner();
             LoadInterstitialAd();
-        });
+        };
     }
 
     private void _HookWithUnityAds() {

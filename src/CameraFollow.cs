@@ -52,9 +52,9 @@ public class CameraFollow : MonoBehaviour
 
     void Update()
     {
-        Debug.Log((Mathf.DeltaAngle(170f,180f).ToString()));
+        Debug.Log(Mathf.DeltaAngle(170f,180f).ToString());
         // Nothing runs until Reset has taken a level view from LevelManager.
-        if (!(bool)targetView)
+        if (!targetView)
             return;
 
         _ResetFOV();

@@ -13,7 +13,7 @@ public class CharacterReward : MonoBehaviour {
     void GenRender() {
         GameObject exit = CharacterShop.Instance.GetCharacterWithKey(characterKey);
         
-        var member = Instantiate(exit, Vector3.zero, exit.transform.rotation) as GameObject;
+        var member = Instantiate(exit, Vector3.zero, exit.transform.rotation);
         member.transform.SetParent(transform);
         member.transform.localPosition = Vector3.zero;
         member.transform.localScale = new Vector3(1,1,1);

@@ -8,7 +8,7 @@ public class Coin : MonoBehaviour {
 
     public virtual void Start() {
         _turnTrigger = GetComponent<TurnTrigger>();
-        _turnTrigger.SetTriggerEndTurn(new TurnTrigger.Notification(EndTurnProcess));
+        _turnTrigger.SetTriggerEndTurn(EndTurnProcess);
     }
 
     /// <summary>

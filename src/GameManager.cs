@@ -160,7 +160,7 @@ public class GameManager : MonoBehaviour
   {
     get
     {
-	    int rank = (int) (((float) playerState.coin / (float) playerState.coinCount));
+	    int rank = (int) ((float) playerState.coin / playerState.coinCount);
 	    return rank;
     }
   }

@@ -41,7 +41,7 @@ public class Guides : MonoBehaviour
             nameEventCurrent=nameEvent;
             GuideEvent eventGuide=events.Find(delegate(GuideEvent w) {return w.nameEvent==nameEvent;} );
             // Find returns null when no entry has this name, so an unknown nameEvent fails here.
-            uiEventCurrent=Instantiate(eventGuide.uiEvent, gameObject.transform.position, eventGuide.uiEvent.transform.localRotation) as GameObject;
+            uiEventCurrent=Instantiate(eventGuide.uiEvent, gameObject.transform.position, eventGuide.uiEvent.transform.localRotation);
             uiEventCurrent.transform.parent=gameObject.transform;
             uiEventCurrent.transform.localRotation= eventGuide.uiEvent.transform.localRotation;
             uiEventCurrent.transform.localScale= new Vector3(10,10,1);

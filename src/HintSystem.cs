@@ -145,7 +145,7 @@ public class HintSystem : MonoBehaviour
     {
         // Reaching a checkpoint above the current hint index is ignored, so progress only moves
         // downward.
-        if ((id > this._currentHint))
+        if (id > this._currentHint)
             return;
 
         _currentHint = id;
@@ -162,7 +162,7 @@ public class HintSystem : MonoBehaviour
             return;
 
         // Once index 0 has been revealed, nothing is revealed and no point is spent.
-        if ((_currentHint > 0))
+        if (_currentHint > 0)
         {
             if (fromClick)
             {

@@ -12,7 +12,7 @@ public class LevelButton : MonoBehaviour
 
     public void Init(GameObject number)
     {
-        GameObject n = Instantiate(number, transform.position, number.transform.rotation) as GameObject;
+        GameObject n = Instantiate(number, transform.position, number.transform.rotation);
         n.transform.SetParent(transform);
     }
 

@@ -68,7 +68,7 @@ public class LevelManager : MonoBehaviour
       BeforeGeneratingLevel();
     }
 
-    data = Instantiate(levels[index], Vector3.zero, levels[index].transform.rotation) as GameObject;
+    data = Instantiate(levels[index], Vector3.zero, levels[index].transform.rotation);
 
     if(AfterGeneratedLevel != null) {
       AfterGeneratedLevel();
@@ -99,7 +99,7 @@ public class LevelManager : MonoBehaviour
   private void SetInstantiatedLightmap(GameObject prefab)
   {
     ResetLight();
-    _light = Instantiate(prefab) as GameObject;
+    _light = Instantiate(prefab);
   }
 
   public void ResetLight()
@@ -194,7 +194,7 @@ public class LevelManager : MonoBehaviour
       {
         break;
       }
-    };
+    }
     Debugger.Instance.DebugList(_urlFilesServer);
     _RemoveFileDuplicate(_GetNamesFileData(), _urlFilesServer);
 

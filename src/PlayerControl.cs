@@ -25,10 +25,10 @@ public class PlayerControl : MonoBehaviour
     /// These are static, so they are shared by every PlayerControl and survive a scene reload.
     /// Subscribers must unsubscribe themselves.
     /// </summary>
-    public static PlayerControl.TurnPlayer turnBegin;
-    public static PlayerControl.TurnPlayer turnEnd;
+    public static TurnPlayer turnBegin;
+    public static TurnPlayer turnEnd;
     public delegate void TurnPlayer(RaycastHit hit);
-    public static PlayerControl.EventControl dieEvent;
+    public static EventControl dieEvent;
     public delegate void EventControl();
     public static PlayerControl Instance;
     void Awake()

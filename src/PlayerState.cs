@@ -239,7 +239,7 @@ public class PlayerState : MonoBehaviour
         GameObject defaultPlayer = transform.GetChild(1).gameObject;
         // The skin key is read from PlayerPrefs under "CharacterSelected".
         GameObject newPlayer = _characterShop.GetCharacterWithKey(PlayerPrefs.GetString("CharacterSelected"));
-        GameObject skin = GameObject.Instantiate(newPlayer, defaultPlayer.transform.position, newPlayer.transform.rotation) as GameObject;
+        GameObject skin = GameObject.Instantiate(newPlayer, defaultPlayer.transform.position, newPlayer.transform.rotation);
         skin.transform.SetParent(transform);
         skin.transform.eulerAngles = Vector3.zero;
         skin.transform.localPosition = Vector3.zero;

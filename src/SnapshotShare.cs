@@ -14,7 +14,7 @@ public class SnapshotShare : MonoBehaviour
     bool _isCaptured;
     public Image[] images;
     public GameObject captureMain, captureInGame;
-    public static string FilePath { get { return (Application.persistentDataPath + "/ScreenShot.png"); } }
+    public static string FilePath { get { return Application.persistentDataPath + "/ScreenShot.png"; } }
     /// <summary>
     /// Read once when the field is initialised. Later screen size changes are not picked up.
     /// </summary>
@@ -61,7 +61,7 @@ public class SnapshotShare : MonoBehaviour
         yield return new WaitForSeconds(0.15f);
         ShowCapture(true);
         captureInGame.SetActive(true);
-        StartCoroutine(AnimationScript.Scale(captureInGame.transform.GetChild(0), (captureInGame.transform.GetChild(0).localScale)/2f, 0.2f, delegate{}));
+        StartCoroutine(AnimationScript.Scale(captureInGame.transform.GetChild(0), captureInGame.transform.GetChild(0).localScale/2f, 0.2f, delegate{}));
     }
     /// <summary>
     /// _isCaptured blocks overlapping captures until _ShowCapture or BackShareInGame clears it.

@@ -144,7 +144,7 @@ public class Swarm : MonoBehaviour
     {
         get
         {
-            return (true);
+            return true;
         }
     }
 }

@@ -230,7 +230,7 @@ public class UIManager : MonoBehaviour
 		// Spawn new list items
 		for (int i = 0; i < items.Count; i ++)
 		{
-			GameObject newItem = Instantiate (itemInventory) as GameObject;
+			GameObject newItem = Instantiate (itemInventory);
 			newItem.transform.SetParent (contentInventory);
 			newItem.transform.localScale = new Vector3 (1f, 1f, 1f);
 		}

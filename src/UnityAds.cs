@@ -58,13 +58,13 @@ public class UnityAds : MonoBehaviour {
 		// Each notifier is optional, and an unassigned one is skipped.
 		switch (result)	{
 			case ShowResult.Failed:
-				if (UnityAdsShownFailed != null) {UnityAdsShownFailed();};
+				if (UnityAdsShownFailed != null) {UnityAdsShownFailed();}
 				break;
 			case ShowResult.Skipped:
-				if (UnityAdsShownSkipped != null) {UnityAdsShownSkipped();};
+				if (UnityAdsShownSkipped != null) {UnityAdsShownSkipped();}
 				break;
 			case ShowResult.Finished:
-				if (UnityAdsShownFinished != null) {UnityAdsShownFinished();};
+				if (UnityAdsShownFinished != null) {UnityAdsShownFinished();}
 				break;
 			default:
 				Debug.Log("[UnityAds] invalid result !");

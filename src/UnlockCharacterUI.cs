@@ -60,7 +60,7 @@ public class UnlockCharacterUI : MonoBehaviour
 	    AnalogGlitch.Instance.colorDrift = 1f;
         // The first callback sets islock so taps are ignored while shaking. The second reveals the
         // character and turns the glitch off.
-        StartCoroutine((AnimationScript.Shake(render.transform, 50, 2, () =>
+        StartCoroutine(AnimationScript.Shake(render.transform, 50, 2, () =>
         {
             islock = true;
         }, () =>
@@ -73,7 +73,7 @@ public class UnlockCharacterUI : MonoBehaviour
             AnalogGlitch.Instance.colorDrift = 0f;
             AnalogGlitch.Instance.enabled = false;
             _effectComponent.SetActive(true);
-        })));
+        }));
     }
 
     private string _RescueCharacter(string name)

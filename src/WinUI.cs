@@ -45,8 +45,8 @@ public class WinUI : MonoBehaviour
         // Coin share scaled to 0..5, truncated. 7 of 10 gives 3.5, then 3, which shows "Great !".
         // 10 of 10 gives 5, which shows "Perfect !". A level without coins counts as all taken.
         // Valid only while collectedCoin stays between 0 and total.
-        _process = total > 0 ? (float)collectedCoin / (float)total : 1f;
-        _playerLevelRank = ((int)(_process * 5));
+        _process = total > 0 ? (float)collectedCoin / total : 1f;
+        _playerLevelRank = (int)(_process * 5);
         // Ranks 1..5 map to indexes 0..4. Rank 0 also uses index 0.
         reviewText.text = _PlayerRanking[_playerLevelRank > 0 ? _playerLevelRank - 1 : 0];
         StartCoroutine(ProcessEffect(0.4f));
