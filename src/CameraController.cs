@@ -66,8 +66,7 @@ public class CameraController : MonoBehaviour
             _isLockedCamera = true;
         else
         {
-            bool setting = PlayerPrefs.GetInt("CameraIsLocked") == 1;
-            _isLockedCamera = setting;
+            _isLockedCamera = PlayerPrefs.GetInt("CameraIsLocked") == 1;
         }
         _SetCameraUI(_isLockedCamera);
     }

@@ -118,10 +118,9 @@ public class CharacterShop : MonoBehaviour
 		foreach (Character character in characters ) {
 			// A character with an empty key would match any product ID, so it is skipped.
 			if (character.keyStore != string.Empty) {
-				string _op = character.keyStore.ToLower();
 				// This is a substring match. The first character whose key appears anywhere in the
 				// product ID is unlocked, so list order matters when keys overlap.
-				if (productID.Contains(_op)) {
+				if (productID.Contains(character.keyStore.ToLower())) {
 					UnlockCharacterLocally(characters[index].keyStore);
 					return;
 				}

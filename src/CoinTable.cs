@@ -30,8 +30,7 @@ public class CoinTable : MonoBehaviour
 
     void Start()
     {
-        var oldCoin = DataManager.instance.GetCoin();
-        UIManager.instance.UpdateCoin(oldCoin);
+        UIManager.instance.UpdateCoin(DataManager.instance.GetCoin());
     }
     #endregion
 

@@ -173,8 +173,7 @@ public class DataManager : MonoBehaviour
     }
 
     public int GetCoin() {
-        int coin = GetDataWithKey<int>(COIN_KEY);
-        return coin;
+        return GetDataWithKey<int>(COIN_KEY);
     }
 
     public void SetHintPoint(int value) {
@@ -185,9 +184,7 @@ public class DataManager : MonoBehaviour
     }
 
     public int GetHintPoint() {
-        int hint = GetDataWithKey<int>(HINTPOINT_KEY);
-
-        return hint;
+        return GetDataWithKey<int>(HINTPOINT_KEY);
     }
 
     public void SetSaveMe(int value) {
@@ -198,8 +195,7 @@ public class DataManager : MonoBehaviour
     }
 
     public int GetSaveMe() {
-        int saveMe = GetDataWithKey<int>(SAVEME_KEY);
-        return saveMe;
+        return GetDataWithKey<int>(SAVEME_KEY);
     }
 
     public void SetInventory(List<string> ids) {
@@ -230,7 +226,6 @@ public class DataManager : MonoBehaviour
     public void SavePricePurchase(Dictionary<string, string> data) {
         if(data != null) {
             PurchaseData purchaseData = new PurchaseData();
-            purchaseData.prices = new Dictionary<string, string>();
             purchaseData.prices = data;
             // Prices go to their own file right away, separate from DataGame. A null dictionary is
             // ignored.
@@ -286,11 +281,9 @@ public class DataManager : MonoBehaviour
     /// </summary>
     public object AddDataListType<T>(T data)
     {
-        List<T> ls;
-        List<T> x = new List<T>();
-        x.Add(data);
-        ls = x;
-        return ls;
+        List<T> list = new List<T>();
+        list.Add(data);
+        return list;
     }
     
     void _SaveToDisk()

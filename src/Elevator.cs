@@ -59,7 +59,6 @@ public class Elevator : Mover
 
     IEnumerator _Oscillate(float time, float height)
     {
-        var veloc = Vector3.zero;
         var angle = 0.0f;
         var currTime = 1f;
         // Heights above 3 give a bounce of 3; every other height gives the minimum of 1, not the
@@ -108,9 +107,5 @@ public class Elevator : Mover
         Destroy(meshElevator);
         Destroy(boxColliderElevator);
         Destroy(meshFilterElevator);
-
-        meshElevator = null;
-        boxColliderElevator = null;
-        meshFilterElevator = null;
     }
 }

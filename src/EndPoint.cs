@@ -14,8 +14,7 @@ public class EndPoint : MonoBehaviour
     public void UnlockNextLevel()
     {
         // The key takes the form world.level and must match what DataManager expects.
-        string toBeNextLevelTobeUnlock = nextLevel.worldName + "." + nextLevel.levelName;
-        DataManager.instance.UnLockLevel(toBeNextLevelTobeUnlock);
+        DataManager.instance.UnLockLevel(nextLevel.worldName + "." + nextLevel.levelName);
     }
 	void GenPointEndEffect(){
 		// The effect sits 3 units above the point and is parented to it. The mesh is hidden so

@@ -160,8 +160,7 @@ public class GameManager : MonoBehaviour
   {
     get
     {
-	    int rank = (int) ((float) playerState.coin / playerState.coinCount);
-	    return rank;
+	    return (int) ((float) playerState.coin / playerState.coinCount);
     }
   }
 	private int _calculatedRewardSaveMe
@@ -246,8 +245,7 @@ public class GameManager : MonoBehaviour
 	{
 	  get
 	  {
-	    string level = _NextLevel;
-	    return int.Parse(level);
+	    return int.Parse(_NextLevel);
 	  }
 	}
   private string _NextWorldLevel

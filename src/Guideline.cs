@@ -25,8 +25,6 @@ public class Guideline : MonoBehaviour
 
     public OffWhen Mode = OffWhen.None;
 
-    public Guideline() { }
-
     T _Get<T>() where T : MonoBehaviour
     {
         return FindObjectOfType<T>();

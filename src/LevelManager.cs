@@ -243,8 +243,7 @@ public class LevelManager : MonoBehaviour
 
   public void SaveDownloadedAsset(WWW objSERVER, string path)
   {
-    byte[] byteData = objSERVER.bytes;
-    File.WriteAllBytes(path, byteData);
+    File.WriteAllBytes(path, objSERVER.bytes);
     Debug.Log("Save Complete!" + path);
   }
 
@@ -280,9 +279,7 @@ public class LevelManager : MonoBehaviour
 
             foreach(UnityEngine.Object obj in _listData)
             {
-              GameObject _data = (GameObject)obj;
-
-              world.levels.Add(_data);
+              world.levels.Add((GameObject)obj);
             }
 
             worlds.Add(world);

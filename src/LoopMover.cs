@@ -67,7 +67,6 @@ public class LoopMover : MonoBehaviour {
 
 	protected IEnumerator SmoothMove (Transform a, Vector3 b, float t) {
 		Swarm.Instance.RegisterThread ();
-		Vector3 dir = (b - a.position).normalized;
 		while (Vector3.Distance (a.position, b) >= 0.05) {
 			a.position = Vector3.MoveTowards (a.position, b, t);
 			yield return null;

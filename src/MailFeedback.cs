@@ -77,9 +77,7 @@ public class MailFeedback : MonoBehaviour {
         form.AddField("entry.162420544", osVersion);
         form.AddField("entry.506032035", gameVersion);
 
-        byte[] rawData = form.data;
-
-        WWW www = new WWW(BASE_URL, rawData);
+        WWW www = new WWW(BASE_URL, form.data);
         yield return www;
 
         // Coins and the sent flag are only granted on a request without errors. On failure the

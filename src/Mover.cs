@@ -193,7 +193,6 @@ public class Mover : MonoBehaviour
 	protected IEnumerator SmoothMove (Transform a, Vector3 b, float t)
 	{
 		Swarm.Instance.RegisterThread ();
-		Vector3 dir = (b - a.localPosition).normalized;
 		// The controller stays locked while the mover travels. The move stops within 0.05 units,
 		// so it may not land exactly on b.
 		while (Vector3.Distance (a.localPosition, b) > 0.05f) {

@@ -36,7 +36,7 @@ public class NoticeHint : MonoBehaviour {
 		if (showMode == ShowMode.ShowByReplay) {
 			// The handler is kept so that OnDestroy can take it off the static event.
 			GameManager.rePlayGameDelegate += _onGameEvent = delegate(string[] obj) {
-				if(replayTimeToNotice.Contains(Analytic.instance.Replays)){ _showNow = (Random.Range(0,2) == 1)?true:false; }
+				if(replayTimeToNotice.Contains(Analytic.instance.Replays)){ _showNow = Random.Range(0,2) == 1; }
 			};
 		} else if (showMode == ShowMode.ShowOnce) {
 			GameManager.startGameDelegate += _onGameEvent = delegate(string[] obj) {

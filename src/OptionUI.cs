@@ -71,8 +71,7 @@ public class OptionUI : MonoBehaviour {
 	}
 	public void SetWeather () {
 		_SaveOption(toggleWeather,KEY_WEATHER);
-		Weather _weather = Object.FindObjectOfType<Weather>();
-		_weather.ActiveWeather();
+		Object.FindObjectOfType<Weather>().ActiveWeather();
 	}
 	public void SetShadow () {
 		_SaveOption(toggleShadow,KEY_SHADOW);

@@ -223,9 +223,8 @@ public class PlayerState : MonoBehaviour
         isLockController = false;
         SetActive(true);
         coin = 0;
-        GameObject[] coinList = GameObject.FindGameObjectsWithTag("Coin");
         // Counts the coins in the level at the start, before any are collected.
-        coinCount = coinList.Length;
+        coinCount = GameObject.FindGameObjectsWithTag("Coin").Length;
     }
 
     public void SetActive(bool active)

@@ -84,7 +84,6 @@ public class Quotes : MonoBehaviour {
     /// </summary>
     void Awake()
 	{
-		quotes = null;
 		quotes = _data;
     }
     /// <summary>

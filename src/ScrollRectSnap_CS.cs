@@ -77,8 +77,7 @@ public class ScrollRectSnap_CS : MonoBehaviour
 		// its Character data, so its index in characters matches its order here.
 		GameObject item = Instantiate (_characters [i].character, panel.transform.position, _characters [i].character.transform.rotation);
 		item.AddComponent<RectTransform>();
-		CharacterUI _comp = item.AddComponent<CharacterUI>();
-		_comp.info = _characters [i];
+		item.AddComponent<CharacterUI>().info = _characters [i];
 		characters.Add (item);
 		item.transform.SetParent (panel.transform);
 		item.transform.localScale = new Vector3 (1f, 1f, 1f);
@@ -170,8 +169,7 @@ public class ScrollRectSnap_CS : MonoBehaviour
 		// speeds up and reaches the target once the sum passes 1.
 		_timeFixPos += Time.fixedDeltaTime;
 		float newX = Mathf.Lerp (panel.localPosition.x, position, _timeFixPos);
-		Vector3 newPos = new Vector3 (newX, panel.localPosition.y, panel.localPosition.z);
-		panel.localPosition = newPos;
+		panel.localPosition = new Vector3 (newX, panel.localPosition.y, panel.localPosition.z);
 	}
 
 	void _TouchMove (RectTransform objectMove, float moveSpeed) {

@@ -53,10 +53,9 @@ public class Scrollview3D : MonoBehaviour
 		if (_levelCur == null) {
 			return;
 		}
-		Transform child;
 		// GetButtonLevel's result is used through .transform before the null check, so that check
 		// only catches a missing transform.
-		child = FindObjectOfType<CreateLevelButton> ().GetButtonLevel (_levelCur).transform;
+		Transform child = FindObjectOfType<CreateLevelButton> ().GetButtonLevel (_levelCur).transform;
 		if (child == null) {
 			return;
 		}

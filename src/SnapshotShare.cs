@@ -96,10 +96,7 @@ public class SnapshotShare : MonoBehaviour
     }
     public Sprite LoadSprite(float PixelsPerUnit, Texture2D texture2d)
     {
-        Sprite s = new Sprite();
-        Texture2D spriteTexture = texture2d;
-        s = Sprite.Create(spriteTexture, new Rect(0, 0, texture2d.width, texture2d.height), new Vector2(0, 0), PixelsPerUnit);
-        return s;
+        return Sprite.Create(texture2d, new Rect(0, 0, texture2d.width, texture2d.height), new Vector2(0, 0), PixelsPerUnit);
     }
     public void ShowCapture(bool isInGame = false)
     {
