@@ -62,11 +62,11 @@ public class CameraController : MonoBehaviour
     /// </summary>
     private void _LoadToggleSetting()
     {
-        if (!PlayerPrefs.HasKey("CameraIsLocked"))
+        if (!PlayerPrefs.HasKey(GameKey.CAMERA_IS_LOCKED))
             _isLockedCamera = true;
         else
         {
-            _isLockedCamera = PlayerPrefs.GetInt("CameraIsLocked") == 1;
+            _isLockedCamera = PlayerPrefs.GetInt(GameKey.CAMERA_IS_LOCKED) == 1;
         }
         _SetCameraUI(_isLockedCamera);
     }
@@ -84,7 +84,7 @@ public class CameraController : MonoBehaviour
     /// </summary>
     private void _SetCameraUI(bool isLocked)
     {
-        PlayerPrefs.SetInt("CameraIsLocked", (isLocked) ? 1 : 0);
+        PlayerPrefs.SetInt(GameKey.CAMERA_IS_LOCKED, (isLocked) ? 1 : 0);
         if (EyeButton != null)
         {
             EyeButton.image.sprite = ((isLocked) ? DeactiveCameraButton : ActiveCameraButton);

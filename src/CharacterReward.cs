@@ -7,7 +7,7 @@ public class CharacterReward : MonoBehaviour {
     private bool _isUnlocked = false;
 
     void Awake() {
-        tag = "Character";
+        tag = GameKey.CHARACTER_TAG;
     }
 
     void GenRender() {
@@ -16,7 +16,7 @@ public class CharacterReward : MonoBehaviour {
         var member = Instantiate(exit, Vector3.zero, exit.transform.rotation);
         member.transform.SetParent(transform);
         member.transform.localPosition = Vector3.zero;
-        member.transform.localScale = new Vector3(1,1,1);
+        member.transform.localScale = Vector3.one;
         
     }
 
@@ -43,7 +43,7 @@ public class CharacterReward : MonoBehaviour {
         if (_isUnlocked) {
             NewCharacter.Instance.ActiveNewCharacterNotice();
             DataManager.instance.UnlockCharacter(characterKey);
-            DataManager.instance.SetStringData("CharacterSelected", characterKey);
+            DataManager.instance.SetStringData(GameKey.CHARACTERS_SELECTED_KEY, characterKey);
         }
     }
 

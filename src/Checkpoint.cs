@@ -35,7 +35,7 @@ public class Checkpoint : MonoBehaviour
 
     void Awake()
     {
-        gameObject.tag = "Checkpoint";
+        gameObject.tag = GameKey.CHECKPOINT_TAG;
     }
 
     // Use this for initialization

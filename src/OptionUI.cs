@@ -39,7 +39,7 @@ public class OptionUI : MonoBehaviour {
 			PlayerPrefs.SetInt(item,1);
 		}
 		PlayerPrefs.SetFloat(KEY_SWIPE,100);
-		PlayerPrefs.SetInt("CameraIsLocked",1);
+		PlayerPrefs.SetInt(GameKey.CAMERA_IS_LOCKED,1);
 	}
 	/// <summary>
 	/// Pushes saved prefs to the live systems; each FindObjectOfType target must exist in the scene

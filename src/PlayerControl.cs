@@ -123,7 +123,7 @@ public class PlayerControl : MonoBehaviour
         {
             return true;
         }
-        if(ray.collider != null && ray.collider.isTrigger && ray.collider.tag == "Water"){
+        if(ray.collider != null && ray.collider.isTrigger && ray.collider.tag == GameKey.WATER_TAG){
             _isDied = true;
             return true;
         }
@@ -536,7 +536,7 @@ public class PlayerControl : MonoBehaviour
                 {
                     if (Mathf.Abs(_angle) < _limitFlipAngle)
                         StartCoroutine(_ScrollSmooth(0, autoScrollSpeed, false));
-                    if (Mathf.Abs(_angle) >= 30)
+                    if (Mathf.Abs(_angle) >= _limitFlipAngle)
                         StartCoroutine(_ScrollSmooth(90, autoScrollSpeed, true));
                 }
                 else

@@ -113,7 +113,7 @@ public class PlayerState : MonoBehaviour
 
         // Elevators are found by object name. Parenting the player to it makes the player ride
         // along, and the Elevator component is looked up on the collider's parent.
-        if (hit.collider.name == "ELEVATOR")
+        if (hit.collider.name == Elevator.name)
         {
             transform.parent = hit.transform;
             hit.transform.parent.GetComponent<Elevator>().On(_playerControl.height);
@@ -129,14 +129,14 @@ public class PlayerState : MonoBehaviour
     {
         switch (col.tag)
         {
-            case "Finish":
+            case GameKey.ENEMY_TAG:
                 GameManager.Instance.SetState(GameState.Lose);
                 if (col.GetComponent<LoopMover>() != null)
                     Instantiate(EffectManager.Instance.dieByBullet, transform.position, EffectManager.Instance.dieEffect.transform.rotation);
                 else
                     Instantiate(EffectManager.Instance.dieEffect, transform.position, EffectManager.Instance.dieEffect.transform.rotation);
                 break;
-            case "Water":
+            case GameKey.WATER_TAG:
                 if (PlayerControl.Instance.IsDied) { gameObject.transform.GetChild(1).gameObject.SetActive(false); }
                 Instantiate(EffectManager.Instance.dieByWater, transform.position, EffectManager.Instance.dieEffect.transform.rotation);
                 SoundManager.instance.PlayFallWater();
@@ -149,7 +149,7 @@ public class PlayerState : MonoBehaviour
                     GameManager.Instance.SetState(GameState.Lose);
                 }
                 break;
-            case "Coin":
+            case GameKey.COIN_TAG:
                 SoundManager.instance.PlayEatCoin();
                 coin++;
                 UIManager.instance.UpdateCoin(coin + DataManager.instance.GetCoin());
@@ -212,7 +212,7 @@ public class PlayerState : MonoBehaviour
     public void StartGame()
     {
         // Requires an object tagged "PlayerPoint" in the scene.
-        transform.position = GameObject.FindGameObjectWithTag("PlayerPoint").transform.position;
+        transform.position = GameObject.FindGameObjectWithTag(GameKey.POINT_PLAYER_TAG).transform.position;
         transform.rotation = Quaternion.identity;
         ChangeSkin();
         _inventory.Init();
@@ -224,7 +224,7 @@ public class PlayerState : MonoBehaviour
         SetActive(true);
         coin = 0;
         // Counts the coins in the level at the start, before any are collected.
-        coinCount = GameObject.FindGameObjectsWithTag("Coin").Length;
+        coinCount = GameObject.FindGameObjectsWithTag(GameKey.COIN_TAG).Length;
     }
 
     public void SetActive(bool active)
@@ -237,7 +237,7 @@ public class PlayerState : MonoBehaviour
     {
         GameObject defaultPlayer = transform.GetChild(1).gameObject;
         // The skin key is read from PlayerPrefs under "CharacterSelected".
-        GameObject newPlayer = _characterShop.GetCharacterWithKey(PlayerPrefs.GetString("CharacterSelected"));
+        GameObject newPlayer = _characterShop.GetCharacterWithKey(PlayerPrefs.GetString(GameKey.CHARACTERS_SELECTED_KEY));
         GameObject skin = GameObject.Instantiate(newPlayer, defaultPlayer.transform.position, newPlayer.transform.rotation);
         skin.transform.SetParent(transform);
         skin.transform.eulerAngles = Vector3.zero;
@@ -250,6 +250,6 @@ public class PlayerState : MonoBehaviour
     protected void OnDrawGizmos()
     {
         Gizmos.color = Color.red;
-        Gizmos.DrawCube(_pointSaveMe, new Vector3(1, 1, 1));
+        Gizmos.DrawCube(_pointSaveMe, Vector3.one);
     }
 }

@@ -46,7 +46,7 @@ public class ScrollRectSnap_CS : MonoBehaviour
 		}
 		// Must come after SetUI, because the index lookup searches the freshly built list; an
 		// unknown id falls back to index 0.
-		ShowCharacterSelected (PlayerPrefs.GetString("CharacterSelected"));
+		ShowCharacterSelected (PlayerPrefs.GetString(GameKey.CHARACTERS_SELECTED_KEY));
 	}
 	void Start () {
 		if (_characterShop == null) {
@@ -80,7 +80,7 @@ public class ScrollRectSnap_CS : MonoBehaviour
 		item.AddComponent<CharacterUI>().info = _characters [i];
 		characters.Add (item);
 		item.transform.SetParent (panel.transform);
-		item.transform.localScale = new Vector3 (1f, 1f, 1f);
+		item.transform.localScale = Vector3.one;
 		item.name = _characters [i].name;
 	}
 	public void SetUI (List<Character> _characters) {
@@ -151,7 +151,7 @@ public class ScrollRectSnap_CS : MonoBehaviour
 				
 			} else {
 				characters [i].transform.localEulerAngles = new Vector3 (-45, -45, 0);
-				characters [i].transform.localScale = new Vector3 (1f, 1f, 1f);
+				characters [i].transform.localScale = Vector3.one;
 			}
 
 		}
@@ -304,7 +304,7 @@ public class ScrollRectSnap_CS : MonoBehaviour
 
 	public void SaveCharacterSelected () {
 		string id = characters [selectedCharacterID].GetComponent<CharacterUI> ().info.keyStore;
-		DataManager.instance.SetStringData ("CharacterSelected", id);
+		DataManager.instance.SetStringData (GameKey.CHARACTERS_SELECTED_KEY, id);
 	}
 
 	void OnDestroy () {

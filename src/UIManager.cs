@@ -232,7 +232,7 @@ public class UIManager : MonoBehaviour
 		{
 			GameObject newItem = Instantiate (itemInventory);
 			newItem.transform.SetParent (contentInventory);
-			newItem.transform.localScale = new Vector3 (1f, 1f, 1f);
+			newItem.transform.localScale = Vector3.one;
 		}
 	}
 
@@ -454,7 +454,7 @@ public class UIManager : MonoBehaviour
 		unlockUI.transform.SetParent(FindObjectOfType<Canvas>().transform);
 		unlockUI.transform.localPosition = Vector3.zero;
 		unlockUI.transform.localEulerAngles = Vector3.zero;
-		unlockUI.transform.localScale = new Vector3(1f, 1f, 1f);
+		unlockUI.transform.localScale = Vector3.one;
 
 		unlockUI.GetComponent<UnlockCharacterUI>().Unlock(idCharacter);
 	}
