@@ -8,8 +8,7 @@ public class Quotes : MonoBehaviour {
     public Text quote;
 	public string[] quotes;
 	/// <summary>
-	/// Built-in quote pool. Start assigns it over the Inspector array, so Inspector entries are
-	/// used only before Start runs.
+	/// Built-in quote pool. Awake assigns it over the Inspector array.
 	/// </summary>
 	readonly string[] _data = {
 		"[Tip] If you die, all coins will be lost.", 
