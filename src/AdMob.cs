@@ -19,7 +19,7 @@ public class AdMob : MonoBehaviour {
     private AdRequest _interstitialRequest;
 
     private readonly string adsServer = "http://www.adconfig.example/config.txt";
-	private string intersititalAd_Id;
+	private string interstitialAd_Id;
 	private AdRequest request;
 	private RewardType _typeRewarded;
 	
@@ -29,7 +29,7 @@ public class AdMob : MonoBehaviour {
         get {return Application.platform == RuntimePlatform.Android ? "YOUR_ADMOB_REWARDED_ANDROID_ID" : "YOUR_ADMOB_REWARDED_IOS_ID";}
     }
 
-    private string _AdmobIntestitialID {
+    private string _AdmobInterstitialID {
         get {return Application.platform == RuntimePlatform.Android ? "YOUR_ADMOB_INTERSTITIAL_ANDROID_ID" : "YOUR_ADMOB_INTERSTITIAL_IOS_ID";}
     }
 
@@ -49,7 +49,7 @@ public class AdMob : MonoBehaviour {
            {
                string serverConfig = client.DownloadString(adsServer);
                if (serverConfig.Equals(String.Empty)) {
-                   return _AdmobIntestitialID;
+                   return _AdmobInterstitialID;
                }
                else {
                    string ios = serverConfig.Split('#')[0].Split('~')[1];
@@ -59,7 +59,7 @@ public class AdMob : MonoBehaviour {
            }
         }
 
-        return _AdmobIntestitialID;
+        return _AdmobInterstitialID;
     }
 
     /// <summary>
@@ -71,12 +71,12 @@ public class AdMob : MonoBehaviour {
             if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork || 
                 Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork) {
                 
-                intersititalAd_Id = _GetInterstitialServer();
+                interstitialAd_Id = _GetInterstitialServer();
                 return;
             }
             
         }
-        intersititalAd_Id = _AdmobIntestitialID;
+        interstitialAd_Id = _AdmobInterstitialID;
     }
 
     /// <summary>
@@ -182,16 +182,16 @@ public class AdMob : MonoBehaviour {
         }
         _bannerView = new BannerView(bannerAdUnitId, AdSize.SmartBanner, AdPosition.Top);
 
-        AdRequest interstitialRequest;
+        AdRequest bannerRequest;
         if (testDevice) {
-            interstitialRequest = new AdRequest.Builder().AddTestDevice("YOUR_TEST_DEVICE_ID").Build();
+            bannerRequest = new AdRequest.Builder().AddTestDevice("YOUR_TEST_DEVICE_ID").Build();
         }
         else {
-            interstitialRequest = new AdRequest.Builder().Build();
+            bannerRequest = new AdRequest.Builder().Build();
         }
 
 
-        _bannerView.LoadAd(interstitialRequest);
+        _bannerView.LoadAd(bannerRequest);
         // The banner loads hidden. ShowBanner reveals it on a win or a loss.
         _bannerView.Hide();
     }
@@ -206,7 +206,7 @@ public class AdMob : MonoBehaviour {
         if (_interstitial != null) {
             _interstitial.Destroy();
         }
-        _interstitial = new InterstitialAd(_AdmobIntestitialID);
+        _interstitial = new InterstitialAd(_AdmobInterstitialID);
 
         if (testDevice) {
             _interstitialRequest = new AdRequest.Builder().AddTestDevice("YOUR_TEST_DEVICE_ID").Build();

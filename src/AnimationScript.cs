@@ -13,17 +13,17 @@ public class AnimationScript : MonoBehaviour {
         start();
 
         var time = duration;
-        var trs = obj.localPosition;
+        var startPosition = obj.localPosition;
 
         while(time > 0) {
             time -= Time.deltaTime;
             
             yield return null;
-            obj.localPosition = trs + new Vector3(UnityEngine.Random.RandomRange(-offset,offset), UnityEngine.Random.RandomRange(-offset,offset), UnityEngine.Random.RandomRange(-offset,offset));
+            obj.localPosition = startPosition + new Vector3(UnityEngine.Random.RandomRange(-offset,offset), UnityEngine.Random.RandomRange(-offset,offset), UnityEngine.Random.RandomRange(-offset,offset));
 
         }
 
-        obj.localPosition = trs;
+        obj.localPosition = startPosition;
 
         end();
     }
@@ -33,7 +33,7 @@ public class AnimationScript : MonoBehaviour {
     /// over 1 s gives 10, then 28, and reaches 100 once the fraction hits 1. Lerp clamps, so time 0
     /// jumps straight to the end.
     /// </summary>
-    public static IEnumerator NumberChange(int numberStart, int numberEnd, float time, IntDelegate runtime) {
+    public static IEnumerator NumberChange(int numberStart, int numberEnd, float time, IntDelegate onChange) {
         
         float countTime = 0;
 
@@ -43,7 +43,7 @@ public class AnimationScript : MonoBehaviour {
 
             yield return new WaitForSeconds(0.1f);
 
-            runtime(numberStart);
+            onChange(numberStart);
         }
 
     }
@@ -135,13 +135,13 @@ public class AnimationScript : MonoBehaviour {
 
         float speed = 0f;
         int index = 0;
-        Color[] main = {colorStart, colorEnd};
+        Color[] colors = {colorStart, colorEnd};
         
         while(time >= 0) {
         
             time -= Time.deltaTime;
             speed += Time.deltaTime;
-            render.material.color = Color.Lerp(render.material.color, main[index], speed);
+            render.material.color = Color.Lerp(render.material.color, colors[index], speed);
         
             yield return null;
 
@@ -150,7 +150,7 @@ public class AnimationScript : MonoBehaviour {
             if (currTime < Time.time) {
                 speed = 0f;
                 index++;
-                if (index >= main.Length) {
+                if (index >= colors.Length) {
                     index = 0;
                 }
                 currTime = 0.5f + Time.time;

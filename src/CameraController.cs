@@ -139,9 +139,9 @@ public class CameraController : MonoBehaviour
             StartCoroutine(_ReplayEffect(0.25f, 1f));
         };
 
-        // Shark stops following the player and switches to the level zoom-out. It starts from 98%
+        // Shake stops following the player and switches to the level zoom-out. It starts from 98%
         // of the cached field of view: 65 gives 63.7.
-        CameraFollow.Instance.SharkNotifier += delegate
+        CameraFollow.Instance.ShakeNotifier += delegate
         {
             if (!_isLockedCamera)
             {
@@ -151,7 +151,7 @@ public class CameraController : MonoBehaviour
             }
         };
 
-        CameraFollow.Instance.AfterSharkNotifier += delegate
+        CameraFollow.Instance.AfterShakeNotifier += delegate
         {
             if (!_isLockedCamera)
                 FollowTarget(CameraFollow.Instance.targetView.position, 10f);
@@ -204,13 +204,13 @@ public class CameraController : MonoBehaviour
     }
 
     /// <summary>
-    /// minFov is added to the current value before damping. ZoomOutLevel therefore starts each
+    /// fovMargin is added to the current value before damping. ZoomOutLevel therefore starts each
     /// frame 4% of the cached value higher: 65 gives 2.6.
     /// </summary>
-    void ZoomBy(float fov, float zoomSpeed, float minFov = 0)
+    void ZoomBy(float fov, float zoomSpeed, float fovMargin = 0)
     {
         CameraFollow.Instance.fieldOfView = Mathf.SmoothDamp(
-                                                 CameraFollow.Instance.fieldOfView + minFov,
+                                                 CameraFollow.Instance.fieldOfView + fovMargin,
                                                  fov,
                                                  ref cv,
                                                  Time.deltaTime * zoomSpeed);

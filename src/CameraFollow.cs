@@ -7,8 +7,8 @@ public class CameraFollow : MonoBehaviour
     public Notifier RotateNotifier;
     public Notifier PinchNotifier;
     public Notifier PanNotifier;
-    public Notifier SharkNotifier;
-    public Notifier AfterSharkNotifier;
+    public Notifier ShakeNotifier;
+    public Notifier AfterShakeNotifier;
     public Notifier HasNewLevelFOVNotifier;
     public float moveSpeed = 1f;
     public float zoomSpeed = 10f;
@@ -137,8 +137,8 @@ public class CameraFollow : MonoBehaviour
                 }
                 if (Input.touchCount == 2 && touch.phase == TouchPhase.Moved && !EventSystem.current.IsPointerOverGameObject(touch.fingerId))
                 {
-                    Vector2 _currentFingerPos = touch.position - _firstTouch;
-                    Vector3 _target = _firstPos - _camera.transform.up * _currentFingerPos.y * Time.fixedDeltaTime * 3 - _camera.transform.right * _currentFingerPos.x * Time.fixedDeltaTime * 3;
+                    Vector2 offset = touch.position - _firstTouch;
+                    Vector3 _target = _firstPos - _camera.transform.up * offset.y * Time.fixedDeltaTime * 3 - _camera.transform.right * offset.x * Time.fixedDeltaTime * 3;
                     cameraRotation.transform.position = Vector3.SmoothDamp(cameraRotation.transform.position, _target, ref cv, Time.fixedDeltaTime * moveSpeed);
                 }
             }
@@ -172,17 +172,17 @@ public class CameraFollow : MonoBehaviour
     }
     #endregion
 
-    public void Shark()
+    public void Shake()
     {
-        SharkNotifier?.Invoke();
-        StartCoroutine(_DoShark(_camera.transform, 0.5f, 1f));
+        ShakeNotifier?.Invoke();
+        StartCoroutine(_DoShake(_camera.transform, 0.5f, 1f));
     }
 
     /// <summary>
     /// Colour drift is re-randomised every frame for `time` seconds. Then the glitch is disabled
-    /// and AfterSharkNotifier fires, which lets CameraController follow the level view again.
+    /// and AfterShakeNotifier fires, which lets CameraController follow the level view again.
     /// </summary>
-    private IEnumerator _DoShark(Transform obj, float amplitude, float time)
+    private IEnumerator _DoShake(Transform obj, float amplitude, float time)
     {
         while (time > 0f)
         {
@@ -192,7 +192,7 @@ public class CameraFollow : MonoBehaviour
         }
         CameraController.Instance.ColorDrift(true);
 
-        AfterSharkNotifier?.Invoke();
+        AfterShakeNotifier?.Invoke();
     }
 
     private void _LookAt(Transform trans, Vector3 newDirection)

@@ -48,15 +48,15 @@ public class CameraUI : MonoBehaviour
 
             // Offset in pixels times fixedDeltaTime times 3 gives world units. For example, 100px
             // at 0.02 moves 6 units against the swipe.
-            Vector3 t = current_position - transform.parent.forward * offset.y * Time.fixedDeltaTime * 3F
+            Vector3 target = current_position - transform.parent.forward * offset.y * Time.fixedDeltaTime * 3F
                                             - transform.parent.right * offset.x * Time.fixedDeltaTime * 3F;
             // A target more than 0.2 units away marks the gesture as a drag, so the release will
             // not click a level.
-            if (Vector3.Distance(objectMove.position, t) > 0.2f)
+            if (Vector3.Distance(objectMove.position, target) > 0.2f)
             {
                 notClick = true;
             }
-            objectMove.position = Vector3.SmoothDamp(objectMove.position, t, ref cv, Time.deltaTime * moveSpeed);
+            objectMove.position = Vector3.SmoothDamp(objectMove.position, target, ref cv, Time.deltaTime * moveSpeed);
         }
     }
     Vector3 _firstTouch = Vector3.zero;
@@ -79,13 +79,13 @@ public class CameraUI : MonoBehaviour
             if ((Input.GetTouch(0).phase == TouchPhase.Stationary || Input.GetTouch(0).phase == TouchPhase.Moved) && !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
             {
                 Vector2 offset = Input.GetTouch(0).position - (Vector2)_firstTouch;
-                Vector3 t = current_position - transform.parent.forward * offset.y * Time.fixedDeltaTime * 3F
+                Vector3 target = current_position - transform.parent.forward * offset.y * Time.fixedDeltaTime * 3F
                                                 - transform.parent.right * offset.x * Time.fixedDeltaTime * 3F;
-                if (Vector3.Distance(objectMove.position, t) > 0.2f)
+                if (Vector3.Distance(objectMove.position, target) > 0.2f)
                 {
                     notClick = true;
                 }
-                objectMove.position = Vector3.SmoothDamp(objectMove.position, t, ref cv, Time.deltaTime * moveSpeed);
+                objectMove.position = Vector3.SmoothDamp(objectMove.position, target, ref cv, Time.deltaTime * moveSpeed);
             }
         }
     }

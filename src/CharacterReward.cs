@@ -11,12 +11,12 @@ public class CharacterReward : MonoBehaviour {
     }
 
     void GenRender() {
-        GameObject exit = CharacterShop.Instance.GetCharacterWithKey(characterKey);
+        GameObject characterPrefab = CharacterShop.Instance.GetCharacterWithKey(characterKey);
         
-        var member = Instantiate(exit, Vector3.zero, exit.transform.rotation);
-        member.transform.SetParent(transform);
-        member.transform.localPosition = Vector3.zero;
-        member.transform.localScale = Vector3.one;
+        var character = Instantiate(characterPrefab, Vector3.zero, characterPrefab.transform.rotation);
+        character.transform.SetParent(transform);
+        character.transform.localPosition = Vector3.zero;
+        character.transform.localScale = Vector3.one;
         
     }
 

@@ -74,10 +74,10 @@ public class CoinTable : MonoBehaviour
         return false;
     }
 
-    public void AddCoin(int cost)
+    public void AddCoin(int amount)
     {
         int oldCoin = DataManager.instance.GetCoin();
-        oldCoin = oldCoin + cost;
+        oldCoin = oldCoin + amount;
         CoinChange(DataManager.instance.GetCoin(), oldCoin, 0f);
         SaveCoin(oldCoin);
     }

@@ -296,7 +296,7 @@ public class DataManager : MonoBehaviour
     {
         
         // Everything in _gameData reaches disk only on a win or when the app pauses.
-        GameManager.winGameDelegate += (string[] lose) =>
+        GameManager.winGameDelegate += (string[] args) =>
         {
             _SaveToDisk();
         };

@@ -96,13 +96,13 @@ public class Elevator : Mover
         gameObjectElevator.transform.localPosition = Vector3.zero;
         gameObjectElevator.transform.localRotation = Quaternion.Euler(Vector3.zero);
 
-        MeshRenderer meshElevator2 = gameObjectElevator.AddComponent<MeshRenderer>();
-        MeshFilter meshFilterElevator2 = gameObjectElevator.AddComponent<MeshFilter>();
-        MeshCollider meshColliderElevator = gameObjectElevator.AddComponent<MeshCollider>();
+        MeshRenderer childRenderer = gameObjectElevator.AddComponent<MeshRenderer>();
+        MeshFilter childMeshFilter = gameObjectElevator.AddComponent<MeshFilter>();
+        MeshCollider childCollider = gameObjectElevator.AddComponent<MeshCollider>();
 
-        meshElevator2.material = meshElevator.material;
-        meshFilterElevator2.mesh = meshFilterElevator.mesh;
-        meshColliderElevator.sharedMesh = meshFilterElevator.mesh;
+        childRenderer.material = meshElevator.material;
+        childMeshFilter.mesh = meshFilterElevator.mesh;
+        childCollider.sharedMesh = meshFilterElevator.mesh;
 
         Destroy(meshElevator);
         Destroy(boxColliderElevator);

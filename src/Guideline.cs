@@ -15,7 +15,7 @@ public class Guideline : MonoBehaviour
     float _minimum;
     float _maximum = 1;
     float startTime;
-    float _deltaTime;
+    float _fadeProgress;
     public float fadeDuration = 1.5F;
 
     public enum OffWhen
@@ -122,7 +122,7 @@ public class Guideline : MonoBehaviour
         if (!_isFadingNow) return;
         // Goes from 0 to 1 over fadeDuration. SmoothStep then takes alpha from 1 down to 0, and it
         // stays 0 after that.
-        _deltaTime = (Time.time - startTime) / fadeDuration;
-        _sprite.color = new Color(1, 1, 1, Mathf.SmoothStep(_maximum, _minimum, _deltaTime));
+        _fadeProgress = (Time.time - startTime) / fadeDuration;
+        _sprite.color = new Color(1, 1, 1, Mathf.SmoothStep(_maximum, _minimum, _fadeProgress));
     }
 }

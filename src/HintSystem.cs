@@ -123,15 +123,15 @@ public class HintSystem : MonoBehaviour
         if (checkpoints.Count > 0)
         {
             //Register Player reached event
-            int reachedCounter = 0;
+            int orderCounter = 0;
             foreach (Checkpoint cp in checkpoints)
             {
                 // IDs run from 0 to n-1 in FindObjectsOfType order and are the keys of
                 // _checkpointMap.
-                cp.orderID = reachedCounter;
+                cp.orderID = orderCounter;
                 _checkpointMap.Add(cp.orderID, cp);
                 cp.PlayerReached = PlayerReachedCheckpointID;
-                reachedCounter += 1;
+                orderCounter += 1;
             }
         }
 

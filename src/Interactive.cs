@@ -67,7 +67,7 @@ public class Interactive : Elevator
             // The offset is applied only on the first move. For example, boxSize 3 and countMove 2
             // move the object 2 units; later calls target the current position.
             _startPosition += GetDirection() * boxSize / 3 * countMove;
-            CameraFollow.Instance.Shark();
+            CameraFollow.Instance.Shake();
             _isMoved = true;
         }
 

@@ -130,12 +130,12 @@ public class LevelManager : MonoBehaviour
     }
   }
 
-  private void _SetData(List<GameObject> data)
+  private void _SetData(List<GameObject> worldLevels)
   {
     Debugger.Instance.ShowLog("Set data from downloaded package:");
     levels = new List<GameObject>();
 
-    foreach (GameObject item in data)
+    foreach (GameObject item in worldLevels)
     {
       levels.Add (item);
     }
@@ -241,9 +241,9 @@ public class LevelManager : MonoBehaviour
     nextLevel = levelData;
   }
 
-  public void SaveDownloadedAsset(WWW objSERVER, string path)
+  public void SaveDownloadedAsset(WWW www, string path)
   {
-    File.WriteAllBytes(path, objSERVER.bytes);
+    File.WriteAllBytes(path, www.bytes);
     Debug.Log("Save Complete!" + path);
   }
 

@@ -118,11 +118,11 @@ public class LevelState : MonoBehaviour
             }
 
             // The player is placed one frame later, after everything else that runs this frame.
-            StartCoroutine(_init(dataState));
+            StartCoroutine(_RestorePlayerPoint(dataState));
         }
     }
 
-    IEnumerator _init(DataState dataState)
+    IEnumerator _RestorePlayerPoint(DataState dataState)
     {
         yield return null;
         _player.transform.position = new Vector3(dataState.pointPlayerX, dataState.pointPlayerY, dataState.pointPlayerZ);

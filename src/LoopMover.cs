@@ -65,10 +65,10 @@ public class LoopMover : MonoBehaviour {
 		}
 	}
 
-	protected IEnumerator SmoothMove (Transform a, Vector3 b, float t) {
+	protected IEnumerator SmoothMove (Transform moving, Vector3 destination, float step) {
 		Swarm.Instance.RegisterThread ();
-		while (Vector3.Distance (a.position, b) >= 0.05) {
-			a.position = Vector3.MoveTowards (a.position, b, t);
+		while (Vector3.Distance (moving.position, destination) >= 0.05) {
+			moving.position = Vector3.MoveTowards (moving.position, destination, step);
 			yield return null;
 		}
 		Swarm.Instance.DestroyThread ();

@@ -190,14 +190,14 @@ public class Mover : MonoBehaviour
 		StartCoroutine (SmoothMove (transform, _startPosition, Time.fixedDeltaTime * speedMove));
 	}
 
-	protected IEnumerator SmoothMove (Transform a, Vector3 b, float t)
+	protected IEnumerator SmoothMove (Transform moving, Vector3 destination, float step)
 	{
 		Swarm.Instance.RegisterThread ();
 		// The controller stays locked while the mover travels. The move stops within 0.05 units,
-		// so it may not land exactly on b.
-		while (Vector3.Distance (a.localPosition, b) > 0.05f) {
+		// so it may not land exactly on destination.
+		while (Vector3.Distance (moving.localPosition, destination) > 0.05f) {
 			PlayerState.isLockController = true;
-			a.localPosition = Vector3.MoveTowards (a.localPosition, b, t);
+			moving.localPosition = Vector3.MoveTowards (moving.localPosition, destination, step);
 			yield return null;
 		}
 		Swarm.Instance.DestroyThread ();
@@ -209,9 +209,9 @@ public class Mover : MonoBehaviour
 		Gizmos.color = Color.red;
 		// GetDirection is in world space, and its components are remapped onto the parent's axes
 		// here.
-		Vector3 target = GetDirection() * countMove * boxSize/3;
-		Vector3 t = transform.parent.right * target.x + transform.parent.up * target.y 
-			+ transform.parent.forward * target.z;
-		Gizmos.DrawLine(transform.position, transform.position + t);
+		Vector3 offset = GetDirection() * countMove * boxSize/3;
+		Vector3 worldOffset = transform.parent.right * offset.x + transform.parent.up * offset.y 
+			+ transform.parent.forward * offset.z;
+		Gizmos.DrawLine(transform.position, transform.position + worldOffset);
 	}
 }

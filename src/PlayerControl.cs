@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 /// <summary>
-/// Swipes roll the cube about a bottom edge. At 90 degrees the roll ends and FailMove drops the
+/// Swipes roll the cube about a bottom edge. At 90 degrees the roll ends and FallMove drops the
 /// cube onto whatever lies below.
 /// </summary>
 [RequireComponent(typeof(Inventory))]
@@ -13,10 +13,10 @@ public class PlayerControl : MonoBehaviour
     bool _isFalling = false;
     Vector3 _pointSaveMe;
     /// <summary>
-    /// Probe hits: r1 right, r2 down, r3 forward, r4 back, r5 left. A side hit with a solid
-    /// collider blocks a roll that way.
+    /// Probe hits to the right, below, forward, back and left. A side hit with a solid collider
+    /// blocks a roll that way.
     /// </summary>
-    RaycastHit r1, r2, r3, r4, r5;
+    RaycastHit _hitRight, _hitDown, _hitForward, _hitBack, _hitLeft;
     public float fallSpeed;
     public float cubeSize;
     public float height;
@@ -46,9 +46,9 @@ public class PlayerControl : MonoBehaviour
     {
         cubeSize = transform.localScale.x;
         SetSwipe();
-        // Each Init call adds one more handler to SharkNotifier, so calling Init twice doubles the
+        // Each Init call adds one more handler to ShakeNotifier, so calling Init twice doubles the
         // callbacks.
-        CameraFollow.Instance.SharkNotifier +=()=>{
+        CameraFollow.Instance.ShakeNotifier +=()=>{
             _isEndTurn = true;
             _isWaitForResetHolding = true;
         };
@@ -61,11 +61,11 @@ public class PlayerControl : MonoBehaviour
         if (Screen.dpi <= 0) return;
         float width = Screen.width / Screen.dpi;
         float height = Screen.height / Screen.dpi;
-        float resx = Mathf.Sqrt(height * height + width * width);
-        float scale = 3 / resx ;
+        float diagonal = Mathf.Sqrt(height * height + width * width);
+        float scale = 3 / diagonal ;
         limitDrag = limitDrag * scale;
         startDrag = startDrag * scale;
-        Debugger.Instance.ShowLog("Start: " + startDrag + " Limit: " + limitDrag + " size: " + resx);
+        Debugger.Instance.ShowLog("Start: " + startDrag + " Limit: " + limitDrag + " size: " + diagonal);
     }
     public void InitRayCast()
     {
@@ -73,30 +73,30 @@ public class PlayerControl : MonoBehaviour
         // past a neighbour's face.
         float size = GetComponent<BoxCollider>().bounds.size.x+0.1f;
         Vector3 right = ((Vector3.right * size) / 2) + transform.position;
-        Vector3 direction = -Vector3.up * size / 2 + transform.position;
+        Vector3 down = -Vector3.up * size / 2 + transform.position;
         Vector3 forward = (Vector3.forward * size) / 2 + transform.position;
         Vector3 back = -Vector3.forward * size / 2 + transform.position;
         Vector3 left = -Vector3.right * size / 2 + transform.position;
         float maxDis = 1000f;
-        Physics.Raycast(right, Vector3.right, out r1, size);
-        // Only the downward ray reaches 1000 units, so a missed r2 means nothing at all lies
+        Physics.Raycast(right, Vector3.right, out _hitRight, size);
+        // Only the downward ray reaches 1000 units, so a missed _hitDown means nothing at all lies
         // below.
-        Physics.Raycast(direction, -Vector3.up, out r2,maxDis);
-        Physics.Raycast(forward, Vector3.forward, out r3, size);
-        Physics.Raycast(back, -Vector3.forward, out r4, size);
-        Physics.Raycast(left, -Vector3.right, out r5, size);
-        // r2 is left unfiltered, so a trigger below, such as water, still counts as ground for
+        Physics.Raycast(down, -Vector3.up, out _hitDown,maxDis);
+        Physics.Raycast(forward, Vector3.forward, out _hitForward, size);
+        Physics.Raycast(back, -Vector3.forward, out _hitBack, size);
+        Physics.Raycast(left, -Vector3.right, out _hitLeft, size);
+        // _hitDown is left unfiltered, so a trigger below, such as water, still counts as ground for
         // rolling.
-        r1 = _CheckRay(r1);
-        r3 = _CheckRay(r3);
-        r4 = _CheckRay(r4);
-        r5 = _CheckRay(r5);
+        _hitRight = _CheckRay(_hitRight);
+        _hitForward = _CheckRay(_hitForward);
+        _hitBack = _CheckRay(_hitBack);
+        _hitLeft = _CheckRay(_hitLeft);
         _BackupSaveMePosition();
     }
     void _BackupSaveMePosition()
     {
         // The save-me point is only recorded while something lies below the cube.
-        if (r2.collider != null)
+        if (_hitDown.collider != null)
         {
             _pointSaveMe = transform.position;
         }
@@ -130,10 +130,10 @@ public class PlayerControl : MonoBehaviour
         return false;
     }
     /// <summary>
-    /// Despite its name, this runs the drop after every completed roll. The parameter t is the
-    /// per-frame step, and it grows each frame by gravity * elapsed^2 / 2.
+    /// This runs the drop after every completed roll. The parameter step is the per-frame step,
+    /// and it grows each frame by gravity * elapsed^2 / 2.
     /// </summary>
-    protected IEnumerator FailMove(Transform a, float t)
+    protected IEnumerator FallMove(Transform cube, float step)
     {
         float _countTime = 0;
         // The child renderer's world angles are cached here so they can be restored once the root
@@ -142,7 +142,7 @@ public class PlayerControl : MonoBehaviour
         if (!_isFalling)
         {
             RaycastHit ray;
-            Physics.Raycast(a.position, -Vector3.up, out ray, 1000);
+            Physics.Raycast(cube.position, -Vector3.up, out ray, 1000);
             if (IsDie(ray))
             {
                 if (dieEvent != null) dieEvent();
@@ -154,31 +154,31 @@ public class PlayerControl : MonoBehaviour
             _isFalling = true;
             // rayNewPosition starts at the origin so that the first loop check passes, unless the
             // cube is already within 0.05 of the origin.
-            while (Vector3.Distance(a.position, rayNewPosition) >= 0.05f)
+            while (Vector3.Distance(cube.position, rayNewPosition) >= 0.05f)
             {
                 _countTime += Time.deltaTime;
-                t += gravity * _countTime * _countTime / 2;
+                step += gravity * _countTime * _countTime / 2;
                 yield return null;
-                Physics.Raycast(a.position, -Vector3.up, out ray, 1000);
+                Physics.Raycast(cube.position, -Vector3.up, out ray, 1000);
                 if (ray.collider != null && !ray.collider.isTrigger)
                 {
                     // The cube is parented to the solid surface it lands on, so it rides moving
                     // platforms.
-                    a.parent = ray.transform;
-                    rayNewPosition = new Vector3(a.position.x, ray.point.y + cubeSize / 2, a.position.z);
+                    cube.parent = ray.transform;
+                    rayNewPosition = new Vector3(cube.position.x, ray.point.y + cubeSize / 2, cube.position.z);
                 }
                 else
                 {
                     // With no solid ground, the target is kept 2 units below so the cube keeps
                     // falling.
-                    rayNewPosition = new Vector3(a.position.x, a.position.y - 2, a.position.z);
+                    rayNewPosition = new Vector3(cube.position.x, cube.position.y - 2, cube.position.z);
                 }
-                a.position = Vector3.MoveTowards(a.position, rayNewPosition, t);
+                cube.position = Vector3.MoveTowards(cube.position, rayNewPosition, step);
             }
             // The probes are refreshed at the landing spot before turnEnd receives the new ground
             // hit.
             InitRayCast();
-            if (turnEnd != null) turnEnd(r2);
+            if (turnEnd != null) turnEnd(_hitDown);
             _isFalling = false;
         }
         transform.rotation = Quaternion.identity;
@@ -269,7 +269,7 @@ public class PlayerControl : MonoBehaviour
     void _ResetRoll()
     {
         InitRayCast();
-        if (turnBegin != null) turnBegin(r2);
+        if (turnBegin != null) turnBegin(_hitDown);
         _ResetStats();
     }
     void _ResetStats(){
@@ -331,7 +331,7 @@ public class PlayerControl : MonoBehaviour
             //guard raycast ui
             if (EventSystem.current.IsPointerOverGameObject())
                 return;
-            _initPostion = Camera.main.ScreenPointToRay(Input.mousePosition).origin;
+            _initPosition = Camera.main.ScreenPointToRay(Input.mousePosition).origin;
             _initTouch = Input.mousePosition;
             _ResetRoll();
             _isWaitForResetHolding = true;
@@ -342,7 +342,7 @@ public class PlayerControl : MonoBehaviour
             if (EventSystem.current.IsPointerOverGameObject()) return;
             if (Input.GetMouseButton(0))
             {
-                _direction = Camera.main.ScreenPointToRay(Input.mousePosition).origin - _initPostion;
+                _direction = Camera.main.ScreenPointToRay(Input.mousePosition).origin - _initPosition;
                 _CacheDragDistanceMouse();
                 if (dragDistance >= startDrag)
                 {
@@ -368,7 +368,7 @@ public class PlayerControl : MonoBehaviour
                             return;
                         }
 
-                        StartCoroutine(FailMove(transform, Time.deltaTime * fallSpeed));
+                        StartCoroutine(FallMove(transform, Time.deltaTime * fallSpeed));
                     }
                     _MoveFollowDrag(_GetMoveDirection(_direction), _angle);
                 }
@@ -392,7 +392,7 @@ public class PlayerControl : MonoBehaviour
                     _MoveFollowDrag(_GetMoveDirection(_direction), 90);
                     StartCoroutine(_ScrollSmooth(90, autoScrollSpeed, true));
                     //avoid reroll
-                    _initPostion = Camera.main.ScreenPointToRay(Input.mousePosition).origin;
+                    _initPosition = Camera.main.ScreenPointToRay(Input.mousePosition).origin;
                     dragDistance = 0;
                     _initTouch = Input.mousePosition;
                 }
@@ -437,13 +437,13 @@ public class PlayerControl : MonoBehaviour
         _isEndTurn = true;
         _isFixAngle = false;
         if (fallMove)
-            StartCoroutine(FailMove(transform, Time.deltaTime * fallSpeed));
+            StartCoroutine(FallMove(transform, Time.deltaTime * fallSpeed));
     }
     MoveDirection _moveDirection = MoveDirection.none;
     bool _MoveFollowDrag(MoveDirection moveDirection, float angle)
     {
         // A roll needs ground below the cube and an unblocked side in the chosen direction.
-        if (r2.collider != null)
+        if (_hitDown.collider != null)
         {
             if (moveDirection == MoveDirection.none)
                 return false;
@@ -489,7 +489,7 @@ public class PlayerControl : MonoBehaviour
         }
         return MoveDirection.none;
     }
-    Vector3 _initTouch, _initPostion, _direction;
+    Vector3 _initTouch, _initPosition, _direction;
     float _angle;
     /// <summary>
     /// Below this angle, a release rolls back to flat; at or above it, the roll completes.
@@ -508,13 +508,13 @@ public class PlayerControl : MonoBehaviour
         switch (direction)
         {
             case MoveDirection.down:
-                return r3;
+                return _hitForward;
             case MoveDirection.left:
-                return r1;
+                return _hitRight;
             case MoveDirection.right:
-                return r5;
+                return _hitLeft;
             case MoveDirection.up:
-                return r4;
+                return _hitBack;
         }
         return new RaycastHit();
     }
@@ -551,7 +551,7 @@ public class PlayerControl : MonoBehaviour
             {
                 if (EventSystem.current.IsPointerOverGameObject(t.fingerId)) return;
 
-                _initPostion = Camera.main.ScreenPointToRay(t.position).origin;
+                _initPosition = Camera.main.ScreenPointToRay(t.position).origin;
                 _initTouch = t.position;
                 _ResetRoll();
                 _isWaitForResetHolding = true;
@@ -564,7 +564,7 @@ public class PlayerControl : MonoBehaviour
                 if (EventSystem.current.IsPointerOverGameObject(t.fingerId)) return;
                 if (t.phase == TouchPhase.Moved || t.phase == TouchPhase.Stationary)
                 {
-                    _direction = Camera.main.ScreenPointToRay(t.position).origin - _initPostion;
+                    _direction = Camera.main.ScreenPointToRay(t.position).origin - _initPosition;
                     _CacheDragDistanceTouch(t);
                     //move delay
                     if (dragDistance >= startDrag)
@@ -586,7 +586,7 @@ public class PlayerControl : MonoBehaviour
                                 return;
                             }
 
-                            StartCoroutine(FailMove(transform, Time.deltaTime * fallSpeed));
+                            StartCoroutine(FallMove(transform, Time.deltaTime * fallSpeed));
                         }
                         _MoveFollowDrag(_GetMoveDirection(_direction), _angle);
                     }
@@ -611,7 +611,7 @@ public class PlayerControl : MonoBehaviour
                         _MoveFollowDrag(_GetMoveDirection(_direction),90);
                         StartCoroutine(_ScrollSmooth(90, autoScrollSpeed, true));
                         //avoid reroll
-                        _initPostion = Camera.main.ScreenPointToRay(t.position).origin;
+                        _initPosition = Camera.main.ScreenPointToRay(t.position).origin;
                         dragDistance = 0;
                         _initTouch = t.position;
                     }

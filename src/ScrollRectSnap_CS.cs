@@ -72,7 +72,7 @@ public class ScrollRectSnap_CS : MonoBehaviour
 			}));
 		};
 	}
-	void _Logic (int i,List<Character> _characters) {
+	void _AddCharacterItem (int i,List<Character> _characters) {
 		// Each shop entry is cloned under the panel with a RectTransform and a CharacterUI holding
 		// its Character data, so its index in characters matches its order here.
 		GameObject item = Instantiate (_characters [i].character, panel.transform.position, _characters [i].character.transform.rotation);
@@ -93,10 +93,10 @@ public class ScrollRectSnap_CS : MonoBehaviour
 			// always listed, locked or not.
 			if (_characters [i].typeExchange == TypeExchange.UnLockLevel) {
 				if (DataManager.instance.CheckUnlockCharacter (_characters [i].keyStore)) {
-					_Logic (i,_characters);
+					_AddCharacterItem (i,_characters);
 				}
 			} else {
-				_Logic (i,_characters);
+				_AddCharacterItem (i,_characters);
 			}
 		}
 		// The distance arrays are sized to the visible count, and Update indexes them in step with
@@ -109,20 +109,20 @@ public class ScrollRectSnap_CS : MonoBehaviour
 	}
 
 
-	void SetPositionItem (List<GameObject> item) {
-		for (int i = 0; i < item.Count; i++) {			
+	void SetPositionItem (List<GameObject> items) {
+		for (int i = 0; i < items.Count; i++) {			
 			// Items sit itemDistance apart to the right of center; for example, with 300, item 2
 			// is at center.x + 600.
-			item [i].transform.localPosition = new Vector3 (center.localPosition.x + (i * itemDistance), center.localPosition.y, center.localPosition.z);
+			items [i].transform.localPosition = new Vector3 (center.localPosition.x + (i * itemDistance), center.localPosition.y, center.localPosition.z);
 			// Adds a 1.2x copy of each item as child 0, tinted with the additive shader, to serve
 			// as the locked overlay that LoadUI toggles.
-			GameObject temp = Instantiate (item [i], Vector3.zero, item [i].transform.rotation);
-			temp.transform.SetParent (item [i].transform);
+			GameObject overlay = Instantiate (items [i], Vector3.zero, items [i].transform.rotation);
+			overlay.transform.SetParent (items [i].transform);
 
-			temp.transform.localPosition = Vector3.zero;
-			temp.transform.localScale = new Vector3 (1.2f, 1.2f, 1.2f);
-			temp.GetComponent<MeshRenderer> ().material = new Material (Shader.Find ("Particles/Additive"));
-			temp.GetComponent<MeshRenderer> ().material.SetColor ("_TintColor", new Color32 (25, 25, 25, 100));
+			overlay.transform.localPosition = Vector3.zero;
+			overlay.transform.localScale = new Vector3 (1.2f, 1.2f, 1.2f);
+			overlay.GetComponent<MeshRenderer> ().material = new Material (Shader.Find ("Particles/Additive"));
+			overlay.GetComponent<MeshRenderer> ().material.SetColor ("_TintColor", new Color32 (25, 25, 25, 100));
 		}
 	}
 
@@ -180,8 +180,8 @@ public class ScrollRectSnap_CS : MonoBehaviour
 			dragging = true;
 		}
 		if (Input.GetMouseButton (0) && !EventSystem.current.IsPointerOverGameObject ()) {
-			Vector2 _EndTouch = Input.mousePosition - _firstTouch;
-			Vector3 targetPos = current_position + (Vector3.right * _EndTouch.x * Time.fixedDeltaTime * speed);
+			Vector2 dragDelta = Input.mousePosition - _firstTouch;
+			Vector3 targetPos = current_position + (Vector3.right * dragDelta.x * Time.fixedDeltaTime * speed);
 			objectMove.localPosition = Vector3.SmoothDamp (objectMove.localPosition, targetPos, ref cv, Time.deltaTime * moveSpeed);
 			if (idCharacterPass != selectedCharacterID) {
 				if (!isUnlocking) {
@@ -224,10 +224,10 @@ public class ScrollRectSnap_CS : MonoBehaviour
 		if (Input.GetTouch (0).fingerId == 0) {
 			if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary) {
 				if (!EventSystem.current.IsPointerOverGameObject (Input.GetTouch (0).fingerId)) {
-					Vector2 _EndTouch = Input.mousePosition - _firstTouch;
+					Vector2 dragDelta = Input.mousePosition - _firstTouch;
 					// Target x follows the drag distance scaled by the fixed step and speed; for
 					// example, 100 px at 0.02 with speed 10 gives 20 units.
-					Vector3 targetPos = current_position + (Vector3.right * _EndTouch.x * Time.fixedDeltaTime * speed);
+					Vector3 targetPos = current_position + (Vector3.right * dragDelta.x * Time.fixedDeltaTime * speed);
 					objectMove.localPosition = Vector3.SmoothDamp (objectMove.localPosition, targetPos, ref cv, Time.deltaTime * moveSpeed);
 
 					// Refreshes the buttons and name when the drag crosses into a new item, but

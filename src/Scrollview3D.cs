@@ -110,8 +110,8 @@ public class Scrollview3D : MonoBehaviour
 			dragging = true;
 		}
 		if (Input.GetMouseButton (0) && !EventSystem.current.IsPointerOverGameObject ()) {
-			Vector2 _EndTouch = Input.mousePosition - _firstTouch;
-			Vector3 targetPos = current_position + (Vector3.right * _EndTouch.x * Time.fixedDeltaTime * speed);
+			Vector2 dragDelta = Input.mousePosition - _firstTouch;
+			Vector3 targetPos = current_position + (Vector3.right * dragDelta.x * Time.fixedDeltaTime * speed);
 			objectMove.localPosition = Vector3.SmoothDamp (objectMove.localPosition, targetPos, ref cv, Time.deltaTime * moveSpeed);
 		}
 
@@ -139,8 +139,8 @@ public class Scrollview3D : MonoBehaviour
 		if (Input.GetTouch (0).fingerId == 0) {
 			if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary) {
 				if (!EventSystem.current.IsPointerOverGameObject (Input.GetTouch (0).fingerId)) {
-					Vector2 _EndTouch = Input.mousePosition - _firstTouch;
-					Vector3 targetPos = current_position + (Vector3.right * _EndTouch.x * Time.fixedDeltaTime * speed);
+					Vector2 dragDelta = Input.mousePosition - _firstTouch;
+					Vector3 targetPos = current_position + (Vector3.right * dragDelta.x * Time.fixedDeltaTime * speed);
 					objectMove.localPosition = Vector3.SmoothDamp (objectMove.localPosition, targetPos, ref cv, Time.deltaTime * moveSpeed);
 
 				}

@@ -40,7 +40,7 @@ public class UnlockCharacterUI : MonoBehaviour
 	public void Unlock (string idCharacter)
 	{
         GameObject character = CharacterShop.Instance.GetCharacterWithKey(idCharacter);
-        _textComponent.text = _RescueCharacter(idCharacter);
+        _textComponent.text = _RescueText(idCharacter);
         render = Instantiate(character, Vector3.zero, character.transform.rotation);
         render.transform.SetParent(pointGen);
         render.transform.localPosition = Vector3.zero;
@@ -76,7 +76,7 @@ public class UnlockCharacterUI : MonoBehaviour
         }));
     }
 
-    private string _RescueCharacter(string name)
+    private string _RescueText(string name)
     {
         return string.Format("You rescued :\n{0}", name);
     }
@@ -101,16 +101,16 @@ public class UnlockCharacterUI : MonoBehaviour
         AnalogGlitch.Instance.scanLineJitter = 1;
 		SoundManager.instance.PlayButtonClick();
         Color endColor = new Color32(255, 255, 255, 0);
-        float _duration = 0;
+        float elapsed = 0;
         yield return new WaitForSeconds(1f);
-        // _duration is used as the Lerp factor and is clamped at 1. The colour lands exactly on
+        // elapsed is used as the Lerp factor and is clamped at 1. The colour lands exactly on
         // endColor about one second after the initial wait, which ends the loop.
         while (_textComponent.color != endColor)
         {
-            _duration += Time.deltaTime;
+            elapsed += Time.deltaTime;
             AnalogGlitch.Instance.scanLineJitter = UnityEngine.Random.Range(0.25f, 0.75f);
-            _imageComponent.color = Color.Lerp(_imageComponent.color, new Color32(0, 0, 0, 0), _duration);
-            _textComponent.color = Color.Lerp(_textComponent.color, endColor, _duration);
+            _imageComponent.color = Color.Lerp(_imageComponent.color, new Color32(0, 0, 0, 0), elapsed);
+            _textComponent.color = Color.Lerp(_textComponent.color, endColor, elapsed);
             yield return null;
         }
         render.SetActive(false);

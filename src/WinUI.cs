@@ -58,18 +58,18 @@ public class WinUI : MonoBehaviour
     /// </summary>
     IEnumerator ProcessEffect(float speed)
     {
-        float _speed = 0;
+        float progress = 0;
         heartIcon.gameObject.SetActive(false);
         nextLevel.gameObject.SetActive(false);
         reviewText.gameObject.SetActive(false);
         quote.gameObject.SetActive(false);
         reviewProcess.fillAmount = 0;
-        // Lerp clamps at 1, so fillAmount equals _process once _speed reaches 1. At 0.4 that takes
+        // Lerp clamps at 1, so fillAmount equals _process once progress reaches 1. At 0.4 that takes
         // 2.5 seconds.
         while (reviewProcess.fillAmount != _process)
         {
-            _speed += speed*Time.deltaTime;
-            reviewProcess.fillAmount = Mathf.Lerp(reviewProcess.fillAmount, _process, _speed);
+            progress += speed*Time.deltaTime;
+            reviewProcess.fillAmount = Mathf.Lerp(reviewProcess.fillAmount, _process, progress);
             yield return null;
         }
         if (GameManager.Instance.IsRewarded)
@@ -97,11 +97,11 @@ public class WinUI : MonoBehaviour
         Color startColor = new Color32(255, 255, 255, 0);
         Color endColor = new Color32(255, 255, 255, 255);
         image.color = startColor;
-        float _duration = 0;
+        float elapsed = 0;
         while (image.color != endColor)
         {
-            _duration += Time.deltaTime;
-            image.color = Color.Lerp(image.color, endColor, _duration);
+            elapsed += Time.deltaTime;
+            image.color = Color.Lerp(image.color, endColor, elapsed);
             yield return null;
         }
         if (nextButton)
@@ -116,11 +116,11 @@ public class WinUI : MonoBehaviour
         Color startColor = new Color32(255, 255, 255, 0);
         Color endColor = new Color32(255, 255, 255, 255);
         text.color = startColor;
-        float _duration = 0;
+        float elapsed = 0;
         while (text.color != endColor)
         {
-            _duration += Time.deltaTime;
-            text.color = Color.Lerp(text.color, endColor, _duration);
+            elapsed += Time.deltaTime;
+            text.color = Color.Lerp(text.color, endColor, elapsed);
             yield return null;
         }
         if (nextButton)
@@ -135,11 +135,11 @@ public class WinUI : MonoBehaviour
         Color startColor = new Color32(255, 255, 255, 0);
         Color endColor = new Color32(255, 255, 255, 255);
         nextLevel.GetComponent<Image>().color = startColor;
-        float _duration = 0;
+        float elapsed = 0;
         while (nextLevel.GetComponent<Image>().color != endColor)
         {
-            _duration += Time.deltaTime;
-            nextLevel.GetComponent<Image>().color = Color.Lerp(nextLevel.GetComponent<Image>().color, endColor, _duration);
+            elapsed += Time.deltaTime;
+            nextLevel.GetComponent<Image>().color = Color.Lerp(nextLevel.GetComponent<Image>().color, endColor, elapsed);
             yield return null;
         }
         // Passing false ends the chain here.

@@ -73,7 +73,7 @@ public class JobTests
         Assert.Contains("key", PlayerControl.Instance.GetComponent<Inventory>().item);
         Assert.False(Piece("Key").GetComponent<MeshRenderer>().enabled);
         bool shaken = false;
-        CameraFollow.Instance.SharkNotifier += () => shaken = true;
+        CameraFollow.Instance.ShakeNotifier += () => shaken = true;
         game.Execute("swipe up");
         Assert.True(shaken);
         game.Execute("wait 1");
